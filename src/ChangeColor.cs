@@ -1,0 +1,10 @@
+using System.Drawing;
+
+namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
+{
+    /// <summary>
+    /// Defines the C# delegate ChangeColor.
+    /// </summary>
+    /// <param name="color">A color object.</param>
+    public delegate void ChangeColor(Color color);
+}
