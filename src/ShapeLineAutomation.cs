@@ -19,7 +19,8 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 	[System.Runtime.InteropServices.ComVisible(true)]
 	public class ShapeLineAutomation :
 		ShapeBase,
-		IMAShapeLine
+		IMAShapeLine,
+		IShapeLineInternal
 	{
 		private LinePropertyAutomation lineProperty;
 		private STAInvoker m_STAInvoker;

@@ -1,0 +1,14 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    public enum FrictionBasedSurfaceTypes
+    {
+        Custom,
+        eCUSTOMFRICTIONMAP,
+        CustomFriction,
+        SurfaceCondition,
+        Friction,
+        TireModel,
+        CustomFrictionMap,
+        TireFrictionMap
+    }
+}

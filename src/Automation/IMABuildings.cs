@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMABuildings
+    {
+        double Distance { get; set; }
+        bool Enabled { get; set; }
+        double Interval { get; set; }
+        double Offset { get; set; }
+        bool AddAlias(string PropertyName);
+    }
+}

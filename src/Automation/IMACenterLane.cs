@@ -1,0 +1,23 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMACenterLane
+    {
+        bool IsDrivable { get; set; }
+        int LaneIndex { get; }
+        IMALineProperty LeftLine { get; }
+        IMALaneLinks PredecessorLaneLinks { get; }
+        IMALineProperty RightLine { get; }
+        IMALaneLinks SuccessorLaneLinks { get; }
+        IMALaneV2XProperties V2X { get; }
+        double Width { get; set; }
+        bool AddAlias(string PropertyName);
+        void RemoveAllLaneLinks();
+    }
+}

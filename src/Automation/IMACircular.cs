@@ -1,0 +1,24 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMACircular
+    {
+        IMAReadOnlyVector AbsoluteEndVector { get; }
+        IMAReadOnlyVector AbsoluteStartVector { get; }
+        double Angle { get; set; }
+        int Index { get; }
+        bool IsConsistent { get; }
+        double Length { get; set; }
+        string Name { get; set; }
+        double Radius { get; set; }
+        double S { get; }
+        SegmentTypesInternal Type { get; }
+        bool AddAlias(string PropertyName);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAColorPicker
+    {
+        int Alpha { get; set; }
+        int Blue { get; set; }
+        int Green { get; set; }
+        string Hex { get; set; }
+        int Red { get; set; }
+    }
+}

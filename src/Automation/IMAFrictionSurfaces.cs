@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAFrictionSurfaces
+    {
+        int Count { get; }
+        object Item(object Variable);
+        IEnumerator GetEnumerator();
+        object Add(FrictionBasedSurfaceTypes Type);
+        bool Remove(object Surface);
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAHeightPoint
+    {
+        double ActualTransitionLength { get; }
+        double Gradient { get; set; }
+        double Height { get; set; }
+        double S { get; set; }
+        double Slope { get; set; }
+        double TransitionLength { get; set; }
+        bool AddAlias(string PropertyName);
+    }
+}

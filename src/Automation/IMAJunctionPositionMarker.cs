@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAJunctionPositionMarker
+    {
+        string Description { get; set; }
+        int ID { get; set; }
+        string Name { get; set; }
+        IMAJunctionReferencePointBasic Position { get; }
+        bool AddAlias(string PropertyName);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAJunctionReferencePointConnectionPoint
+    {
+        double AngleZ { get; set; }
+        double HeightSlope { get; set; }
+        double LateralSlope { get; set; }
+        double X { get; set; }
+        double Y { get; set; }
+        double Z { get; set; }
+    }
+}

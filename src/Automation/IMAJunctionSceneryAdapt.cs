@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAJunctionSceneryAdapt
+    {
+        JunctionSceneryTypes Type { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAJunctionSceneryBatter
+    {
+        double Margin { get; set; }
+        JunctionSceneryTypes Type { get; }
+        bool AddAlias(string PropertyName);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAJunctionStartParameter
+    {
+        double AngleZ { get; set; }
+        double X { get; set; }
+        double Y { get; set; }
+        double Z { get; set; }
+        bool AddAlias(string PropertyName);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMANodes
+    {
+        int Count { get; }
+        object Add();
+        IEnumerator GetEnumerator();
+        object InsertAfter(int Index);
+        object Item(int Index);
+        bool Remove(object Value);
+    }
+}

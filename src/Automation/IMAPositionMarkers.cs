@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAPositionMarkers
+    {
+        object Item(object Variable);
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        object Add();
+        bool Remove(object Variable);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAReflectorPost
+    {
+        double Distance { get; set; }
+        double Interval { get; set; }
+        double Offset { get; set; }
+        bool Enabled { get; set; }
+        bool AddAlias(string PropertyName);
+    }
+}

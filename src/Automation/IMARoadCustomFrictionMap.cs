@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMARoadCustomFrictionMap
+    {
+        CustomFrictionMapTypeInternal CustomMapType { get; }
+        double Length { get; set; }
+        string Name { get; set; }
+        IMARoadReferencePointBasic ReferencePoint { get; }
+        IMATable Table { get; }
+        FrictionTextureTypeInternal Texture { get; set; }
+        FrictionBasedSurfaceTypes Type { get; }
+        double Width { get; set; }
+        bool AddAlias(string PropertyName);
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMARoadTextureMap
+    {
+        double Length { get; set; }
+        string Name { get; set; }
+        TextureMapOrientationTypesInternal Orientation { get; set; }
+        IMARoadReferencePointBasic ReferencePoint { get; }
+        TextureTypeInternal Texture { get; set; }
+        TextureBasedSurfaceTypesInternal Type { get; }
+        double Width { get; set; }
+        bool AddAlias(string PropertyName);
+    }
+}

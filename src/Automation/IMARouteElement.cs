@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMARouteElement
+    {
+        RouteDirectionTypeInternal Direction { get; }
+        string Name { get; }
+        IMAActiveRouteElementPath Path { get; }
+        string RoadName { get; }
+    }
+}

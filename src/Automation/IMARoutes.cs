@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMARoutes
+    {
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        IMARoute Add(String Name);
+        IMARoute Item(object Variable);
+        bool Remove(Object Value);
+    }
+}

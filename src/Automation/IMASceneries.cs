@@ -1,0 +1,19 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMASceneries
+    {
+        int Count { get; }
+        IMAScenery Add(object Type);
+        IEnumerator GetEnumerator();
+        IMAScenery InsertAfter(int Index, object Type);
+        IMAScenery Item(int Index);
+        bool Remove(object Value);
+    }
+}

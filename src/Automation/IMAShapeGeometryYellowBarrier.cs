@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAShapeGeometryYellowBarrier
+    {
+        double Height { get; }
+        double InitialOffset { get; set; }
+        GeometryTypesInternal Type { get; }
+        double Width { get; }
+        bool AddAlias(string PropertyName);
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMASinusoidalMap
+    {
+        double Length { get; set; }
+        double Width { get; set; }
+        double Height { get; set; }
+        double ProfileLength { get; set; }
+        int ProfileCount { get; set; }
+        double Distance { get; set; }
+        int MaxProfileCount { get; }
+        HeightBasedSurfaceTypes Type { get; }
+        IMAReferencePoint ReferencePoint { get; }
+        string Name { get; set; }
+        bool AddAlias(string PropertyName);
+    }
+}

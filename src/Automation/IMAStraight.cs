@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAStraight
+    {
+        IMAReadOnlyVector AbsoluteEndVector { get; }
+        IMAReadOnlyVector AbsoluteStartVector { get; }
+        int Index { get; }
+        bool IsConsistent { get; }
+        double Length { get; set; }
+        string Name { get; set; }
+        double S { get; }
+        SegmentTypesInternal Type { get; }
+        bool AddAlias(string PropertyName);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMATextureSurfaces
+    {
+        int Count { get; }
+        object Add();
+        IEnumerator GetEnumerator();
+        object Item(object Variable);
+        bool Remove(object Surface);
+    }
+}

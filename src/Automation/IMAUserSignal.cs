@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation
+{
+    [ComVisible(true)]
+    public interface IMAUserSignal
+    {
+        string Alias { get; set; }
+        string Comment { get; set; }
+        int Index { get; }
+        double Value { get; set; }
+    }
+}

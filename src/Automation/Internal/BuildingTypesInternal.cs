@@ -1,0 +1,12 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum BuildingTypesInternal
+    {
+        Metro,
+        Urban,
+        Rural,
+        eUNINHABITED,
+        eVILLAGE,
+        eCITY
+    }
+}

@@ -1,0 +1,10 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum ForestDensityTypeInternal
+    {
+        DenseForest,
+        LightForest,
+        NormalForest,
+        NoForest
+    }
+}

@@ -1,0 +1,11 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum HeightTextureTypeInternal
+    {
+        Dips,
+        Drains,
+        Puddles,
+        Grass,
+        eNONE
+    }
+}

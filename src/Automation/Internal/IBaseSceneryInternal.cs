@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IBaseSceneryInternal
+    {
+        int Index { get; }
+        double Length { get; set; }
+        string Name { get; set; }
+        double S { get; }
+        double SpeedLimit { get; set; }
+        SceneryTypesInternal Type { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IBaseSegmentInternal
+    {
+        IReadOnlyVectorInternal AbsoluteStartVector { get; }
+        int Index { get; }
+        bool IsConsistent { get; }
+        string Name { get; set; }
+        double S { get; }
+        SegmentTypesInternal Type { get; }
+    }
+}

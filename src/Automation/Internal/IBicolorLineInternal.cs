@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IBicolorLineInternal : IBaseLineInternal, IWidthBasedLineInternal
+    {
+        IColorPickerInternal FirstLineColor { get; }
+        double FirstLineLength { get; set; }
+        IColorPickerInternal SecondLineColor { get; }
+        double SecondLineLength { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ICircularInternal
+    {
+        IReadOnlyVectorInternal AbsoluteEndVector { get; }
+        double Angle { get; set; }
+        double Length { get; set; }
+        double Radius { get; set; }
+    }
+}

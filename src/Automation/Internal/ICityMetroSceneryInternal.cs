@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ICityMetroSceneryInternal
+    {
+        IBuildingsInternal Buildings { get; }
+        ICurbstoneInternal Curbstone { get; }
+        ISidewalkInternal Sidewalk { get; }
+        BuildingTypesInternal Type { get; }
+    }
+}

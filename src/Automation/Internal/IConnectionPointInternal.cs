@@ -1,0 +1,19 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IConnectionPointInternal
+    {
+        void AdaptProperties();
+        IConnectionPointInternal CounterPart { get; set; }
+        void Disconnect();
+        bool IsConsistent { get; }
+        bool ModifyAndConnect(object variable);
+        bool MoveAndConnect(object variable);
+        IRoadNetworkElementInternal Owner { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ICustomFrictionMapInternal
+    {
+        CustomFrictionMapTypeInternal CustomMapType { get; }
+        double Length { get; }
+        ITableInternal Table { get; }
+        FrictionTextureTypeInternal Texture { get; set; }
+        FrictionBasedSurfaceTypes Type { get; }
+        double Width { get; }
+    }
+}

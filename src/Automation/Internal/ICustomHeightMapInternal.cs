@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ICustomHeightMapInternal
+    {
+        double Length { get; }
+        ITableInternal Table { get; }
+        HeightTextureTypeInternal Texture { get; set; }
+        HeightBasedSurfaceTypes Type { get; }
+        double Width { get; }
+    }
+}

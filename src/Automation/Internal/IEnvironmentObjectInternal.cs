@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IEnvironmentObjectInternal
+    {
+        string Description { get; set; }
+        string Name { get; set; }
+        int ObjectID { get; set; }
+        int ParentID { get; set; }
+        int StreamID { get; set; }
+        IActiveTrafficObjectTypeInternal TrafficObjectType { get; }
+    }
+}

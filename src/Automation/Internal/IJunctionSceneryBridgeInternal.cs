@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IJunctionSceneryBridgeInternal
+    {
+        double Height { get; set; }
+        double Margin { get; set; }
+        JunctionSceneryTypes Type { get; }
+    }
+}

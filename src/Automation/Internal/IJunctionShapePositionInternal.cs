@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IJunctionShapePositionInternal
+    {
+        double RelativeX { get; set; }
+        double RelativeY { get; set; }
+        double X { get; set; }
+        double Y { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IJunctionsInternal
+    {
+        IJunctionInternal Add(int Connections);
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        IJunctionInternal Item(object variable);
+    }
+}

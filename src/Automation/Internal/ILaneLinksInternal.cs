@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ILaneLinksInternal
+    {
+        ILaneLinkInternal Add(int LaneIndex, IRoadConnectionPointInternal ConnectionPoint, bool Bidirectional = false, AllowedManeuverType AllowedManeuverType1 = default, AllowedManeuverType AllowedManeuverType2 = default, AllowedManeuverType AllowedManeuverType3 = default, AllowedManeuverType AllowedManeuverType4 = default, AllowedManeuverType AllowedManeuverType5 = default);
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        ILaneLinkInternal Item(int index);
+        void RemoveAll(bool Bidirectional = true);
+    }
+}

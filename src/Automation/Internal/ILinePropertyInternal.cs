@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ILinePropertyInternal
+    {
+        double CompleteWidth { get; }
+        ILinesInternal Lines { get; }
+        int NumberOfLines { get; set; }
+        LinePresetsInternal Preset { get; set; }
+        ILineSpacingInternal Spacing { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ILineSpacingInternal
+    {
+        IColorPickerInternal Color { get; }
+        double Distance { get; set; }
+        double Margin { get; set; }
+        LineSpacingTextureTypes Texture { get; set; }
+    }
+}

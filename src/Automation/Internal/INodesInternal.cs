@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface INodesInternal
+    {
+        object Add();
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        object InsertAfter(int Index);
+        object Item(int Index);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IRoadReferencePointConnectionPointInternal
+    {
+        double AngleZ { get; }
+        double HeightSlope { get; }
+        double LateralSlope { get; }
+        double X { get; }
+        double Y { get; }
+        double Z { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ISceneriesInternal
+    {
+        ISceneryInternal Add(object Type);
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        ISceneryInternal InsertAfter(int Index, object Type);
+        ISceneryInternal Item(int index);
+    }
+}

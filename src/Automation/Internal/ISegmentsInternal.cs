@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ISegmentsInternal
+    {
+        ISegmentInternal Add(object Type);
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        ISegmentInternal InsertAfter(int Index, object Type);
+        ISegmentInternal Item(int index);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IShapeGeometryCustomInternal
+    {
+        int ColorID { get; set; }
+        double Height { get; set; }
+        double InitialOffset { get; set; }
+        GeometryTypesInternal Type { get; }
+        int TypeID { get; set; }
+        double Width { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IShapeTrajectoryObjectInternal
+    {
+        bool ConnectToConnectionPoint(ShapeReferenceTypeInternal Reference, object ConnectionPoint, double Offset);
+        bool ConnectToRoadLane(ShapeReferenceTypeInternal Reference, IRoadConnectionPointInternal RoadConnectionPoint, RouteDirectionTypeInternal Direction);
+        bool ConnectToTrajectory(ShapeReferenceTypeInternal SourceReference, IShapeTrajectoryObjectInternal Trajectory, ShapeReferenceTypeInternal TargetReference);
+        bool IsConsistent { get; }
+        TrajectoryViolationTypesInternal Violation { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IShapesInternal
+    {
+        IShapeInternal Add(object type);
+        int Count { get; }
+        IEnumerator GetEnumerator();
+        IShapeInternal Import(string path);
+        IShapeInternal Item(int index);
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ISidewalkInternal
+    {
+        double Distance { get; set; }
+        SidewalkTextureTypeInternal Texture { get; set; }
+        double Width { get; set; }
+    }
+}

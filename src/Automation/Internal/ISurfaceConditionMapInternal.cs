@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ISurfaceConditionMapInternal
+    {
+        double Length { get; set; }
+        TireParameterTypesInternal TireParameter { get; set; }
+        FrictionBasedSurfaceTypes Type { get; }
+        double Width { get; set; }
+    }
+}

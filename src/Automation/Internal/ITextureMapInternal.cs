@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface ITextureMapInternal
+    {
+        TextureBasedSurfaceTypesInternal Type { get; }
+        double Length { get; set; }
+        TextureMapOrientationTypesInternal Orientation { get; set; }
+        TextureTypeInternal Texture { get; set; }
+        double Width { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IUserSignalInternal
+    {
+        string Alias { get; set; }
+        string Comment { get; set; }
+        int Index { get; }
+        double Value { get; set; }
+    }
+}

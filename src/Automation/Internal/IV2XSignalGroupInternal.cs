@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
+
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public interface IV2XSignalGroupInternal
+    {
+        string Description { get; set; }
+        int ID { get; }
+        string Name { get; set; }
+        IV2XSignalsInternal Signals { get; }
+    }
+}

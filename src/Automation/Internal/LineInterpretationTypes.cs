@@ -1,0 +1,8 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum LineInterpretationTypes
+    {
+        Band,
+        Centered
+    }
+}

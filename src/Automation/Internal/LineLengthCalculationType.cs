@@ -1,0 +1,8 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum LineLengthCalculationType
+    {
+        Lx,
+        Ly
+    }
+}

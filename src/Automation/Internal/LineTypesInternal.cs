@@ -1,0 +1,11 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum LineTypesInternal
+    {
+        Solid,
+        Dash,
+        Bicolor,
+        Botts_Dots,
+        Broken
+    }
+}

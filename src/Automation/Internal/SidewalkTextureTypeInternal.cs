@@ -1,0 +1,12 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum SidewalkTextureTypeInternal
+    {
+        Asphalt,
+        Beton,
+        Bricks,
+        Cobblestones,
+        Gavel,
+        None
+    }
+}

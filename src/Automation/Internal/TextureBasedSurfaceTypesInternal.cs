@@ -1,0 +1,7 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum TextureBasedSurfaceTypesInternal
+    {
+        RegionMap
+    }
+}

@@ -1,0 +1,11 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum TireParameterTypesInternal
+    {
+        Winter,
+        Summer,
+        Highperformance,
+        Normal,
+        Dry
+    }
+}

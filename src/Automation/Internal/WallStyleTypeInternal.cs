@@ -1,0 +1,9 @@
+namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
+{
+    public enum WallStyleTypeInternal
+    {
+        Left,
+        Normal,
+        Right
+    }
+}
