@@ -39,7 +39,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 					return m_STAInvoker.Call(method_);
 				}
 				// The flag marks the inner call as internal for the duration of the using block.
-				using (new AutomationFlag(internalCallFlag: true))
+				using (new AutomationFlag(enable: true))
 				{
 					if (IsValid)
 					{
@@ -57,7 +57,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 				STAInvoker.STACallWrapper<IMALaneLink, int, IMARoadConnnectionPoint, bool, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType> method_ = (STAInvoker.STACallWrapper<IMALaneLink, int, IMARoadConnnectionPoint, bool, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IMALaneLink, int, IMARoadConnnectionPoint, bool, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType, AllowedManeuverType>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMALaneLinks.Add");
 				return m_STAInvoker.Call(method_, LaneIndex, ConnectionPoint, Bidirectional, AllowedManeuverType1, AllowedManeuverType2, AllowedManeuverType3, AllowedManeuverType4, AllowedManeuverType5);
 			}
-			using (new AutomationFlag(internalCallFlag: true))
+			using (new AutomationFlag(enable: true))
 			{
 				if (IsValid)
 				{
@@ -74,7 +74,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 				STAInvoker.STACallWrapper<IEnumerator> method_ = (STAInvoker.STACallWrapper<IEnumerator>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IEnumerator>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMALaneLinks.GetEnumerator");
 				return m_STAInvoker.Call(method_);
 			}
-			using (new AutomationFlag(internalCallFlag: true))
+			using (new AutomationFlag(enable: true))
 			{
 				if (IsValid)
 				{
@@ -91,7 +91,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 				STAInvoker.STACallWrapper<IMALaneLink, int> method_ = (STAInvoker.STACallWrapper<IMALaneLink, int>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IMALaneLink, int>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMALaneLinks.Item");
 				return m_STAInvoker.Call(method_, Index);
 			}
-			using (new AutomationFlag(internalCallFlag: true))
+			using (new AutomationFlag(enable: true))
 			{
 				if (IsValid)
 				{
@@ -108,7 +108,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 				STAInvoker.STACallWrapper<bool, object, bool> method_ = (STAInvoker.STACallWrapper<bool, object, bool>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<bool, object, bool>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMALaneLinks.Remove");
 				return m_STAInvoker.Call(method_, Value, Bidirectional);
 			}
-			using (new AutomationFlag(internalCallFlag: true))
+			using (new AutomationFlag(enable: true))
 			{
 				if (IsValid)
 				{
@@ -126,7 +126,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 				m_STAInvoker.Call(method_, Bidirectional);
 				return;
 			}
-			using (new AutomationFlag(internalCallFlag: true))
+			using (new AutomationFlag(enable: true))
 			{
 				if (IsValid)
 				{

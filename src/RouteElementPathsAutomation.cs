@@ -139,7 +139,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 }
                 // The in-use flag wraps the validity check and the call, so both run inside one
                 // automation scope.
-                using (new AutomationFlag(isInUse: true))
+                using (new AutomationFlag(enable: true))
                 {
                     if (IsValid)
                     {
@@ -164,7 +164,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<IEnumerator> uiInvoke = ((IMARouteElementPaths)this).GetEnumerator;
                 return m_STAInvoker.Call<IEnumerator>(uiInvoke);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {
@@ -186,7 +186,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<IMARouteElementPath, int> uiInvoke = ((IMARouteElementPaths)this).Item;
                 return m_STAInvoker.Call<IMARouteElementPath, int>(uiInvoke, Index);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {

@@ -228,7 +228,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     STAInvoker.STACallWrapper<int> uiInvoke = new STAInvoker.STACallWrapper<int>(() => ((IMARouteElements)this).Count);
                     return m_STAInvoker.Call<int>(uiInvoke);
                 }
-                using (new AutomationFlag(isInUse: true))
+                using (new AutomationFlag(enable: true))
                 {
                     if (IsValid)
                     {
@@ -251,7 +251,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<IEnumerator> uiInvoke = ((IMARouteElements)this).GetEnumerator;
                 return m_STAInvoker.Call<IEnumerator>(uiInvoke);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {
@@ -273,7 +273,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<IMARouteElement, object> uiInvoke = ((IMARouteElements)this).Item;
                 return m_STAInvoker.Call<IMARouteElement, object>(uiInvoke, Variable);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {

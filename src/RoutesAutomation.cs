@@ -154,7 +154,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     STAInvoker.STACallWrapper<int> uiInvoke = new STAInvoker.STACallWrapper<int>(() => (this as IMARoutes).Count);
                     return this.m_STAInvoker.Call<int>(uiInvoke);
                 }
-                using (new AutomationFlag(isInUse: true))
+                using (new AutomationFlag(enable: true))
                 {
                     if (IsValid)
                     {
@@ -188,7 +188,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<IEnumerator> uiInvoke = new STAInvoker.STACallWrapper<IEnumerator>((this as IMARoutes).GetEnumerator);
                 return this.m_STAInvoker.Call<IEnumerator>(uiInvoke);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {
@@ -207,7 +207,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<IMARoute, String> uiInvoke = new STAInvoker.STACallWrapper<IMARoute, String>((this as IMARoutes).Add);
                 return this.m_STAInvoker.Call<IMARoute, String>(uiInvoke, Name);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {
@@ -265,7 +265,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<IMARoute, object> uiInvoke = new STAInvoker.STACallWrapper<IMARoute, object>((this as IMARoutes).Item);
                 return this.m_STAInvoker.Call<IMARoute, object>(uiInvoke, Variable);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {
@@ -306,7 +306,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 STAInvoker.STACallWrapper<bool, object> uiInvoke = new STAInvoker.STACallWrapper<bool, object>((this as IMARoutes).Remove);
                 return this.m_STAInvoker.Call<bool, object>(uiInvoke, Value);
             }
-            using (new AutomationFlag(isInUse: true))
+            using (new AutomationFlag(enable: true))
             {
                 if (IsValid)
                 {
