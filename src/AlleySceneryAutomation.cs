@@ -40,7 +40,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 
                 // The flag is created before the validity check and is disposed on every exit
                 // path, including the COMException, because it is a using declaration.
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     // Returns the stored wrapper from the Bridge property cast to the automation
@@ -64,7 +64,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return ((IPredefinedSceneryInternal)this).EmbankmentWidth;
@@ -84,7 +84,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return;
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     ((IPredefinedSceneryInternal)this).EmbankmentWidth = value;
@@ -105,7 +105,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     // The index, S and Type are read-only through automation, because the
@@ -127,7 +127,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return ((IBaseSceneryInternal)this).Length;
@@ -145,7 +145,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return;
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     ((IBaseSceneryInternal)this).Length = value;
@@ -166,7 +166,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return ((IBaseSceneryInternal)this).Name;
@@ -184,7 +184,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return;
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     ((IBaseSceneryInternal)this).Name = value;
@@ -205,7 +205,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return (IMAReflectorPost)ReflectorPost;
@@ -225,7 +225,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return ((IBaseSceneryInternal)this).S;
@@ -245,7 +245,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return ((IPredefinedSceneryInternal)this).SideSelection;
@@ -263,7 +263,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return;
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     ((IPredefinedSceneryInternal)this).SideSelection = value;
@@ -284,7 +284,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return ((IBaseSceneryInternal)this).SpeedLimit;
@@ -302,7 +302,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return;
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     ((IBaseSceneryInternal)this).SpeedLimit = value;
@@ -323,7 +323,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return (IMATreeLine)TreeLine;
@@ -343,7 +343,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     return m_STAInvoker.Call(d);
                 }
 
-                using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+                using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
                 if (IsValid)
                 {
                     return ((IBaseSceneryInternal)this).Type;
@@ -363,7 +363,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 return m_STAInvoker.Call(d, PropertyName);
             }
 
-            using var flag = new torneTec.Common.Automation.AutomationFlag(enabled: true);
+            using var flag = new torneTec.Common.Automation.AutomationFlag(enable: true);
             if (IsValid)
             {
                 // Adding an alias is handled by the shared alias element implementation. Its
@@ -380,7 +380,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             // Only an alley section is accepted, because the constructor casts the encapsulated
             // object to ESPredefinedAlley right after this check. Any other section type is
             // rejected here with an ArgumentException instead of an invalid cast further down.
-            if (scenery.Type != EnvironmentSectionTypes.esAlley)
+            if (scenery.Type != EnvironmentSectionTypes.Alley)
             {
                 throw new global::System.ArgumentException("Scenery is not of type alley.");
             }

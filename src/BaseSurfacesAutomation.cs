@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.Automation.Internal.DataElements;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation

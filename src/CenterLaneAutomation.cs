@@ -32,6 +32,15 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 
         private LinePropertyAutomation rightLineAutomation;
 
+        public CenterLaneAutomation(CenterLane centerLane)
+            : base(centerLane)
+        {
+            m_STAInvoker = new STAInvoker();
+            encapsulatedObject = centerLane;
+            leftLineAutomation = new LinePropertyAutomation(centerLane.LeftLine);
+            rightLineAutomation = new LinePropertyAutomation(centerLane.RightLine);
+        }
+
         #region IMACenterLane implementation
         bool IMACenterLane.IsDrivable
         {

@@ -29,7 +29,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             // Only city sections are accepted; other settlement types throw before any child
             // wrapper is created.
-            if (((EnvironmentSection) scenery).Type != EnvironmentSectionTypes.City)
+            if (((EnvironmentSection) scenery).Type != EnvironmentSectionTypes.Town)
             {
                 throw new ArgumentException("Scenery is not of type city.");
             }

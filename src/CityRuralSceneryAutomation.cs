@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using torneTec.Runtime.InteropServices;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
@@ -30,7 +29,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             // Rejects any non-rural settlement, so the rural-only members never work on an urban
             // or other settlement.
-            if (scenery.SettlementType != ESSettlementTypes.ESSettlementTypes_Rural)
+            if (scenery.SettlementType != ESSettlementTypes.Rural)
                 throw new System.ArgumentException("City is not of type rural.");
             // The forest wrapper shares the settlement's encapsulated object, so trees always
             // describe the same element as this scenery.

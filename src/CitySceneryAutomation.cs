@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using torneTec.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
@@ -31,7 +30,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             // The check runs on the section type before the casts below. Those casts assume the
             // encapsulated object is an ESPredefinedSettlement, and a city section that is not one
             // would throw InvalidCastException here.
-            if (scenery.Type != EnvironmentSectionTypes.ESTypes_City)
+            if (scenery.Type != EnvironmentSectionTypes.Town)
                 throw new System.ArgumentException("Scenery is not of type city.");
             // The street lights wrapper holds the settlement's StreetLamp object, not the
             // settlement itself.

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using torneTec.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;

@@ -1,7 +1,6 @@
 using System;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.Automation.Internal.DataElements;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
@@ -59,7 +58,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             get
             {
-                return this.CustomFrictionMap.FrictionMapTableType;
+                return (CustomFrictionMapTypeInternal)this.CustomFrictionMap.FrictionMapTableType;
             }
         }
 

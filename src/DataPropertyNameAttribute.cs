@@ -11,7 +11,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     {
         public string PropertyName { get; }
 
-        public DataPropertyNameAttribute(string propertyName)
+        public DataPropertyNameAttribute([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             PropertyName = propertyName;
         }

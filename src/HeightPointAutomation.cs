@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using torneTec.AliasFramework.Interfaces;
+using DefaultValues = torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using torneTec.Common.Automation;
 using static torneTec.Common.Automation.STAInvoker;
 using torneTec.ModelDesk.RoadGenerator.Automation;

@@ -1,6 +1,5 @@
 using torneTec.Common.Types.Automation;
 using torneTec.Common.Automation;
-using torneTec.Runtime.InteropServices;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;

@@ -860,7 +860,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             }
         }
 
-        public ModelDeskAutomationInterfaceDefinitions.Internal.RoadGenerator.Interfaces.IJunctionV2XPropertiesInternal V2X
+        public IJunctionV2XPropertiesInternal V2X
         {
             get { return v2X; }
         }

@@ -2,9 +2,8 @@ using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.Services;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
-using Table = torneTec.ModelDesk.RoadGenerator.Automation.Internal.JunctionHeightTableAutomation;
+using Table = torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation.JunctionHeightTableAutomation;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
-using torneTec.ModelDesk.RoadGenerator.Services;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 

@@ -5,6 +5,7 @@ using torneTec.ModelDesk.Shared.Automation;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.TrafficObject;
+using DefaultValues = torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using System;
 using System.Runtime.InteropServices;
 

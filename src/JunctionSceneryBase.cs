@@ -2,7 +2,6 @@ using System;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
-using torneTec.ModelDesk.RoadGenerator.Automation.Internal.DataElements;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {

@@ -1,13 +1,10 @@
 using torneTec.Common.Automation;
-using torneTec.ModelDesk.Core.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.Automation.Utils;
 using torneTec.ModelDesk.RoadGenerator.Data;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
-using ModelDeskAutomationInterfaceDefinitions.Internal.RoadGenerator.Interfaces;
 using System;
 using System.Runtime.InteropServices;
 

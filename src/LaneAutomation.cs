@@ -374,6 +374,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// </summary>
         public torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.ILane EncapsulatedObject { get; private set; }
 
+        public LaneAutomation(torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.ILane lane)
+            : base(lane)
+        {
+            m_STAInvoker = new STAInvoker();
+            EncapsulatedObject = lane;
+            outerLine = new LinePropertyAutomation(lane.OuterLine);
+        }
+
         /// <summary>
         /// Invalidates the objects handed out by this lane before the base class disables the lane
         /// itself. Script references to the outer line then fail their own validity checks instead

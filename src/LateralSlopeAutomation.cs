@@ -1,6 +1,5 @@
 using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.MultipleTechniqueSupport;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;

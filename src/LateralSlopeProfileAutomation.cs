@@ -8,7 +8,6 @@ using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using System.Collections.Specialized;
 using System.Runtime.InteropServices;
 using torneTec.ModelDesk.Shared.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.MultipleTechniqueSupport;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Data = torneTec.ScenarioManagement.ScenarioAccess.Data;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
@@ -8,6 +7,7 @@ using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {
+	using Data = torneTec.ScenarioManagement.ScenarioAccess.Data;
 	/// <summary>
 	/// Manages access to elements of the class ASAM::Predefined.
 	/// </summary>

@@ -4,11 +4,9 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     using System.Runtime.InteropServices;
 
     using torneTec.Common.Automation;
-    using torneTec.ModelDesk.Base.Automation;
     using torneTec.ModelDesk.RoadGenerator.Automation;
     using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
     using torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation;
-    using torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation.Internal;
     using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 
     /// <summary>

@@ -7,7 +7,6 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     using torneTec.ModelDesk.RoadGenerator.Automation;
     using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
     using torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation;
-    using torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation.Internal;
     using torneTec.ModelDesk.Shared.Automation.Internal;
     using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
     using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;

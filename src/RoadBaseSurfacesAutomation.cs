@@ -1,9 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
-using Data = torneTec.ScenarioManagement.ScenarioAccess.Data;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {
+    using Data = torneTec.ScenarioManagement.ScenarioAccess.Data;
+
     /// <summary>
     /// Manages access to elements of the class ASAM::Surface or ASAM::HeightData.
     /// </summary>

@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
-using torneTec.Common.Interfaces;
 using torneTec.Common.Types;
-using torneTec.Common.Types.Attributes;
 using torneTec.Common.Types.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.Supplementals.Common.Interfaces;
-using torneTec.ModelDesk.CommonUtils;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation

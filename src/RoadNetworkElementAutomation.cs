@@ -1,11 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
-using Data = torneTec.ScenarioManagement.ScenarioAccess.Data;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {
+    using Data = torneTec.ScenarioManagement.ScenarioAccess.Data;
     /// <summary>
     /// Manages access to elements of the class ASAM::RoadNetworkElement.
     /// </summary>

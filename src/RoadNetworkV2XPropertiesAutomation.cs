@@ -4,7 +4,7 @@ using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.Shared.Automation;
 using torneTec.ModelDesk.Shared.Automation.Internal;
-using ModelDeskAutomationInterfaceDefinitions.Internal.RoadGenerator.Interfaces;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation

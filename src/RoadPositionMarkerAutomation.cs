@@ -6,7 +6,6 @@ using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
-using torneTec.ScenarioManagement.ScenarioAccess.Data.DataObjectInterfaces;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {

@@ -153,7 +153,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             get
             {
-                return m_Surface.TireParameter;
+                return (TireParameterTypesInternal)m_Surface.TireParameter;
             }
             set
             {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ModelDesk.RoadGenerator.Automation;
+using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.Common.Automation;
 using System.Collections.Specialized;
 using Strings = torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Properties.Resources;

@@ -2,7 +2,6 @@ using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using System;
 using System.Runtime.InteropServices;
-using torneTec.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;

@@ -2,7 +2,6 @@ using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess;
-using torneTec.ScenarioManagement.ScenarioAccess.Calculation.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using System;
 using System.Runtime.InteropServices;

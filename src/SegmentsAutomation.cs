@@ -1,6 +1,5 @@
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.Common.Types.Automation;
-using ModelDeskPluginInterfaces.Automation.Units;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using System.Collections;
 using System.Collections.Generic;

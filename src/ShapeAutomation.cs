@@ -10,7 +10,6 @@ using torneTec.ScenarioManagement.ScenarioAccess.Data.Core.FactoryManager;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Core.Utils.Interfaces;
 using STAInvoker = torneTec.Common.Automation.STAInvoker;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
-using ModelDeskPluginInterfaces.Automation.Units;
 using torneTec.Common.Types.Automation;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation

@@ -1,11 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
-using torneTec.Common.Automation.STAInvoker;
+using static torneTec.Common.Automation.STAInvoker;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
-using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.ValueRanges;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 

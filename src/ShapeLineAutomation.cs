@@ -31,7 +31,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 			this.m_STAInvoker = new STAInvoker();
 			// Only line shapes are accepted; the cast to FreeLineObject below depends on this
 			// check, and any other shape type fails here with an ArgumentException.
-			if (shape.ShapeObject.Type != ShapeObjectTypes.line)
+			if (shape.ShapeObject.Type != ShapeObjectTypes.Line)
 			{
 				throw new ArgumentException("Shapeobject is not of type line.");
 			}

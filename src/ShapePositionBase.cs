@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
-using Data = torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {
+    using Data = torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
+
     /// <summary>
     /// Manages access to elements of the class ASAM::Shape::Position which are inherited from the class ASAM::PlacedObject.
     /// </summary>

@@ -101,7 +101,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                         {
                             // Inside a junction the node position is stored relative to the
                             // junction reference point, not as an absolute position.
-                            nodePosition = Position.CalculateRelativePosition(((Junction)EncapsulatedObject.Owner).ReferencePoint, targetNodePosition);
+                            nodePosition = global::torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Position.CalculateRelativePosition(((Junction)EncapsulatedObject.Owner).ReferencePoint, targetNodePosition);
                         }
 
                         if (EncapsulatedObject.Owner is global::torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Road)
@@ -409,7 +409,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                                 {
                                     ((JunctionPosition)slot).MoveOnXYPlane(-90, Offset);
                                     IJunctionPosition junctionPoint = ((Junction)EncapsulatedObject.Owner).ReferencePoint;
-                                    connectPoint = Position.CalculateRelativePosition(junctionPoint, slot);
+                                    connectPoint = global::torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Position.CalculateRelativePosition(junctionPoint, slot);
                                 }
                             }
                         }
@@ -428,13 +428,13 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                                     }
                                     break;
                                 case ShapeReferenceTypeInternal.End:
-                                    int index = EncapsulatedObject.ReadOnlyNodes.Count - 1;
-                                    INode endNode = EncapsulatedObject.ReadOnlyNodes[index];
+                                    int lastIndex = EncapsulatedObject.ReadOnlyNodes.Count - 1;
+                                    INode endNode = EncapsulatedObject.ReadOnlyNodes[lastIndex];
                                     endNode.RelativePosition.X = connectPoint.ReadOnlyX;
                                     endNode.RelativePosition.Y = connectPoint.ReadOnlyY;
-                                    // Reading index - 1 requires the shape to have at least two
+                                    // Reading lastIndex - 1 requires the shape to have at least two
                                     // nodes.
-                                    INode prevNode = EncapsulatedObject.ReadOnlyNodes[index - 1];
+                                    INode prevNode = EncapsulatedObject.ReadOnlyNodes[lastIndex - 1];
                                     if (prevNode is global::torneTec.ScenarioManagement.ScenarioAccess.Data.Road.JunctionNodeSpline)
                                     {
                                         ((global::torneTec.ScenarioManagement.ScenarioAccess.Data.Road.JunctionNodeSpline)prevNode).Tangent = connectPoint.AngleZ;

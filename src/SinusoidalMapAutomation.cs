@@ -1,12 +1,13 @@
 using System;
 using System.Runtime.InteropServices;
-using Data = torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using DefaultValues = torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {
+    using Data = torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
+
     /// <summary>
     /// Manages access to elements of the class ASAM::Surface::Sinusoidal or ASAM::HeightData::Sinusoidal.
     /// </summary>

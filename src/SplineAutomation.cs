@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation.EventArgsAutomationRoadGeneratorAutomation;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;

@@ -1,9 +1,8 @@
 using System;
 using torneTec.Common.Automation;
-using torneTec.Common.Automation.STAInvoker;
+using static torneTec.Common.Automation.STAInvoker;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.Shared.Automation.AliasSupport;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;

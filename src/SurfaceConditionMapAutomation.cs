@@ -57,7 +57,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         [DataPropertyNameAttribute("Tireparameter")]
         public TireParameterTypesInternal TireParameter
         {
-            get { return TireMap.Tireparameter; }
+            get { return Enum.Parse<TireParameterTypesInternal>(TireMap.Tireparameter.ToString()); }
             set
             {
                 // Each scripting enum value is mapped by name onto the data-layer enum rather than

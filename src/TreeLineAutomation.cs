@@ -11,7 +11,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ComDefaultInterface(typeof(Automation.IMATreeLine))]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class TreeLineAutomation : Shared.RoadGeneratorAutomation.AliasElement, Automation.IMATreeLine, Automation.Internal.ITreeLineInternal
+    public class TreeLineAutomation : AliasElement, Automation.IMATreeLine, Automation.Internal.ITreeLineInternal
     {
         /// <summary>
         /// Holds the wrapped row. Set to null in DisableElement, after which the public properties
@@ -43,7 +43,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             base.DisableElement();
         }
 
-        [Shared.RoadGeneratorAutomation.DataPropertyName("DistanceToRoad")]
+        [DataPropertyName("DistanceToRoad")]
         public double Distance
         {
             get { return encapsulatedObject.DistanceToRoad; }
@@ -62,7 +62,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             }
         }
 
-        [Shared.RoadGeneratorAutomation.DataPropertyName("InitialOffset")]
+        [DataPropertyName("InitialOffset")]
         public double Offset
         {
             get { return encapsulatedObject.InitialOffset; }
@@ -78,7 +78,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             }
         }
 
-        [Shared.RoadGeneratorAutomation.DataPropertyName("Interval")]
+        [DataPropertyName("Interval")]
         public double Interval
         {
             get { return encapsulatedObject.Interval; }
@@ -95,7 +95,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             }
         }
 
-        [Shared.RoadGeneratorAutomation.DataPropertyName("Enabled")]
+        [DataPropertyName("Enabled")]
         public bool Enabled
         {
             get { return encapsulatedObject.Enabled; }

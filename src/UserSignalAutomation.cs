@@ -11,7 +11,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ComDefaultInterface(typeof(Automation.IMAUserSignal))]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class UserSignalAutomation : Shared.RoadGeneratorAutomation.ValidElement, Automation.IMAUserSignal, IUserSignalInternal
+    public class UserSignalAutomation : ValidElement, Automation.IMAUserSignal, IUserSignalInternal
     {
         private Common.Automation.STAInvoker m_STAInvoker = new Common.Automation.STAInvoker();
         private UserSignal encapsulatedObject;

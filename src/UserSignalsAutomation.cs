@@ -14,7 +14,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ComDefaultInterface(typeof(Automation.IMAUserSignals))]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class UserSignalsAutomation : Shared.RoadGeneratorAutomation.ValidElement, Automation.IMAUserSignals, IUserSignalsInternal
+    public class UserSignalsAutomation : ValidElement, Automation.IMAUserSignals, IUserSignalsInternal
     {
         private Common.Automation.STAInvoker m_STAInvoker = new Common.Automation.STAInvoker();
         private UserSignalList encapsulatedObject;

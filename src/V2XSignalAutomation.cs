@@ -7,6 +7,7 @@ using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
+using TrafficLightPhaseType = torneTec.ModelDesk.RoadGenerator.Automation.Internal.TrafficLightPhaseType;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {
@@ -87,7 +88,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// 
         /// [s]
         /// </summary>
-        [DataPropertyName]
+        [DataPropertyName("Duration")]
         public double Duration
         {
             get
@@ -112,7 +113,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// <summary>
         /// Phase of the traffic light
         /// </summary>
-        [DataPropertyName]
+        [DataPropertyName("Phase")]
         public TrafficLightPhaseType Phase
         {
             get
@@ -129,7 +130,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             }
             set
             {
-                encapsulatedObject.Phase = value;
+                encapsulatedObject.Phase = (torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.TrafficLightPhaseType)value;
             }
         }
         /// <summary>

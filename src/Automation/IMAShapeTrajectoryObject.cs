@@ -16,7 +16,7 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation
         IMANodes Nodes { get; }
         object Position { get; }
         ShapeTypesInternal Type { get; }
-        TrajectoryViolationTypesInternal Violation { get; }
+        torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.TrajectoryViolationTypesInternal Violation { get; }
         bool AddAlias(string PropertyName);
         bool ConnectToConnectionPoint(ShapeReferenceTypeInternal Reference, object ConnectionPoint, double Offset);
         bool ConnectToRoadLane(ShapeReferenceTypeInternal Reference, IMARoadConnnectionPoint RoadConnectionPoint, RouteDirectionTypeInternal Direction);

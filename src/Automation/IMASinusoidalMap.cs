@@ -17,7 +17,7 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation
         double Distance { get; set; }
         int MaxProfileCount { get; }
         HeightBasedSurfaceTypes Type { get; }
-        IMAReferencePoint ReferencePoint { get; }
+        IMARoadReferencePointBasic ReferencePoint { get; }
         string Name { get; set; }
         bool AddAlias(string PropertyName);
     }

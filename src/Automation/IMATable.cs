@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Runtime.InteropServices;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
@@ -13,6 +14,11 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation
         double[] VectorD { get; }
         double[] VectorS { get; }
         bool SetConstantValue(double Value);
-        bool SetTable(object VectorS, object VectorD, object Values);
+        // A table implements one of the two SetTable overloads (the older tables the typed one);
+        // the other hands its arguments on to it, the vectors as arrays of boxed doubles.
+        bool SetTable(object VectorS, object VectorD, object Values)
+            => SetTable((double[])VectorS, (double[])VectorD, (double[,])Values);
+        bool SetTable(double[] VectorS, double[] VectorD, double[,] Values)
+            => SetTable(VectorS?.Cast<object>().ToArray(), VectorD?.Cast<object>().ToArray(), (object)Values);
     }
 }

@@ -2,6 +2,11 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
 {
     public enum AllowedManeuverType
     {
-        None
+        None,
+        Straight,
+        Left,
+        Right,
+        UTurn,
+        All
     }
 }

@@ -2,6 +2,7 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
 {
     public enum CustomFrictionMapTypeInternal
     {
-
+        ConstantFriction,
+        Table
     }
 }

@@ -12,5 +12,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         int Count { get; }
         IEnumerator GetEnumerator();
         object Item(object variable);
+        bool Remove(object Surface);
     }
 }

@@ -9,7 +9,7 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
     public interface IConnectionPointInternal
     {
         void AdaptProperties();
-        IConnectionPointInternal CounterPart { get; set; }
+        IConnectionPointInternal CounterPart { get; }
         void Disconnect();
         bool IsConsistent { get; }
         bool ModifyAndConnect(object variable);

@@ -11,5 +11,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         int Count { get; }
         IEnumerator GetEnumerator();
         object Item(int Index);
+        bool Remove(object TrafficObject);
     }
 }

@@ -15,5 +15,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IHeightPointInternal Insert(double S, double Height);
         IHeightPointInternal Item(object Variable);
         bool ReduceNumberOfPoints(double tolerance = 0.01);
+        bool Remove(object Value);
     }
 }

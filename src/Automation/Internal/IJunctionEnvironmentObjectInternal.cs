@@ -8,5 +8,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
 {
     public interface IJunctionEnvironmentObjectInternal
     {
+        IJunctionReferencePointEnvironmentObjectInternal Position { get; }
     }
 }

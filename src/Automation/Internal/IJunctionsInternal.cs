@@ -12,5 +12,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         int Count { get; }
         IEnumerator GetEnumerator();
         IJunctionInternal Item(object variable);
+        bool Remove(object Value);
     }
 }

@@ -12,6 +12,7 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         int Count { get; }
         IEnumerator GetEnumerator();
         ILaneLinkInternal Item(int index);
+        bool Remove(object Value, bool Bidirectional = true);
         void RemoveAll(bool Bidirectional = true);
     }
 }

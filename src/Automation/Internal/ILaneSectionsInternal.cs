@@ -13,5 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         ILaneSectionInternal InsertAfter(int Index);
         ILaneSectionInternal Item(int index);
+        bool Remove(int Index);
     }
 }

@@ -8,5 +8,13 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
 {
     public interface ILaneV2XPropertiesInternal
     {
+        double Radius { get; set; }
+        int NumberOfGridPoints { get; set; }
+        V2XLaneAttributeType LaneAttribute { get; set; }
+        V2XLaneSharingType[] LaneSharing { get; }
+        int SignalGroupID { get; set; }
+        bool AddLaneSharingType(V2XLaneSharingType LaneSharingType1, V2XLaneSharingType LaneSharingType2 = 0, V2XLaneSharingType LaneSharingType3 = 0, V2XLaneSharingType LaneSharingType4 = 0, V2XLaneSharingType LaneSharingType5 = 0);
+        bool RemoveLaneSharingType(V2XLaneSharingType LaneSharingType1, V2XLaneSharingType LaneSharingType2 = 0, V2XLaneSharingType LaneSharingType3 = 0, V2XLaneSharingType LaneSharingType4 = 0, V2XLaneSharingType LaneSharingType5 = 0);
+        bool RemoveAllLaneSharingTypes();
     }
 }

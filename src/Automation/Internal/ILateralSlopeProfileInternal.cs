@@ -15,5 +15,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         ILateralSlopePointInternal Insert(double S, double Slope);
         ILateralSlopePointInternal Item(object Variable);
         bool ReduceNumberOfPoints(double tolerance = 0.01);
+        bool Remove(object Value);
     }
 }

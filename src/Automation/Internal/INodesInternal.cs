@@ -13,5 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         object InsertAfter(int Index);
         object Item(int Index);
+        bool Remove(object variable);
     }
 }

@@ -12,5 +12,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         int Count { get; }
         IEnumerator GetEnumerator();
         IRouteInternal Item(object Variable);
+        bool Remove(object Value);
     }
 }

@@ -13,5 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         ISceneryInternal InsertAfter(int Index, object Type);
         ISceneryInternal Item(int index);
+        bool Remove(object Value);
     }
 }

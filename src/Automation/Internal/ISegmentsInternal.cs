@@ -13,5 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         ISegmentInternal InsertAfter(int Index, object Type);
         ISegmentInternal Item(int index);
+        bool Remove(object Value);
     }
 }

@@ -12,6 +12,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         bool ConnectToRoadLane(ShapeReferenceTypeInternal Reference, IRoadConnectionPointInternal RoadConnectionPoint, RouteDirectionTypeInternal Direction);
         bool ConnectToTrajectory(ShapeReferenceTypeInternal SourceReference, IShapeTrajectoryObjectInternal Trajectory, ShapeReferenceTypeInternal TargetReference);
         bool IsConsistent { get; }
-        TrajectoryViolationTypesInternal Violation { get; }
+        torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.TrajectoryViolationTypesInternal Violation { get; }
     }
 }

@@ -13,5 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         IShapeInternal Import(string path);
         IShapeInternal Item(int index);
+        bool Remove(object value);
     }
 }

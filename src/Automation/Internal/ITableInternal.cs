@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Runtime.InteropServices;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
@@ -9,7 +10,12 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
     public interface ITableInternal
     {
         bool SetConstantValue(double Value);
-        bool SetTable(object VectorS, object VectorD, object Values);
+        // A table implements one of the two SetTable overloads (the older tables the typed one);
+        // the other hands its arguments on to it, the vectors as arrays of boxed doubles.
+        bool SetTable(object VectorS, object VectorD, object Values)
+            => SetTable((double[])VectorS, (double[])VectorD, (double[,])Values);
+        bool SetTable(double[] VectorS, double[] VectorD, double[,] Values)
+            => SetTable(VectorS?.Cast<object>().ToArray(), VectorD?.Cast<object>().ToArray(), (object)Values);
         double[,] Values { get; }
         double[] VectorD { get; }
         double[] VectorS { get; }

@@ -13,5 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         object Item(int index);
         object ItemById(int id);
+        bool Remove(object value);
     }
 }

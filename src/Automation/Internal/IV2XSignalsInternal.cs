@@ -13,5 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         object Insert(int index, double duration = 120, TrafficLightPhaseType phase = TrafficLightPhaseType.Green);
         object Item(int index);
+        bool Remove(object value);
     }
 }

@@ -1,7 +1,8 @@
 namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
 {
-    public enum TrajectoryViolationTypesInternal
+    public enum V2XLaneSharingType
     {
-
+        NONE,
+        privateEntitlement
     }
 }

@@ -1,0 +1,35 @@
+// Stand-in for the host's road data model: a point where a road or junction connects to another one.
+using System.ComponentModel;
+
+namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
+{
+    public partial interface IConnectionPoint : INotifyPropertyChanged
+    {
+        RoadNetworkElement Owner { get; }
+
+        IConnectionPoint CounterPart { get; }
+
+        /// <summary>
+        /// The automation wrapper of this point, kept by the data object so both sides of a
+        /// connection can find each other's wrapper.
+        /// </summary>
+        object WrapperAutomation { get; set; }
+
+        Position AbsolutePositionExtended { get; }
+
+        /// <summary>
+        /// +1 where the owner's direction leaves through the point, -1 where it enters.
+        /// </summary>
+        int Orientation { get; }
+
+        bool IsValid { get; }
+
+        void Disconnect();
+
+        bool ModifyAndConnect(IConnectionPoint counterPart);
+
+        bool MoveAndConnect(IConnectionPoint counterPart);
+
+        void AdaptFromCounterpart();
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for the host's road data model: the environment objects placed along a road.
+using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
+
+namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
+{
+    public partial class Road
+    {
+        private readonly EnvironmentObjectList environmentObjects = new EnvironmentObjectList();
+
+        public ReadOnlyObservableCollectionWithPublicEvents<IEnvironmentObject> ReadOnlyObjectList
+        {
+            get { return environmentObjects.ReadOnlyObjectList; }
+        }
+
+        /// <summary>
+        /// Adds the object to the road (see EnvironmentObjectList.Add); null where it is not taken.
+        /// </summary>
+        public IEnvironmentObject AddEnvironmentObject(IEnvironmentObject environmentObject)
+        {
+            return environmentObjects.Add(environmentObject);
+        }
+
+        public bool DeleteEnvironmentObject(long id)
+        {
+            return environmentObjects.Delete(id);
+        }
+    }
+}
