@@ -1,7 +1,6 @@
 using System;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
-using torneTec.ModelDesk.RoadGenerator.Automation.Internal.DataElements;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;

@@ -8,6 +8,7 @@ using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal; 
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
+using DefaultValues = torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using static torneTec.Common.Automation.STAInvoker;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation

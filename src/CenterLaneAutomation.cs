@@ -2,8 +2,6 @@ using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
-using torneTec.ScenarioManagement.Scenario.Management;
-using torneTec.ScenarioManagement.ScenarioAccess.BasicTypes;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 using System;

@@ -1,13 +1,10 @@
 using torneTec.Common.Automation;
-using torneTec.Collections;
-using torneTec.Collections.Sets;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
 using System;
 using System.Runtime.InteropServices;
 using ROADDATA = torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
-using TRAFFIC = torneTec.ScenarioManagement.ScenarioAccess.Data.Traffic;
 
 namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 {

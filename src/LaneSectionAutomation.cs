@@ -2,12 +2,10 @@ using torneTec.Common.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.Shared.Automation.Internal;
-using torneTec.ScenarioCoreInterfaces.Exceptions.Alias;
-using torneTec.ScenarioManagement.ScenarioAccess.Common;
-using torneTec.ScenarioManagement.ScenarioAccess.Common.Alias;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
+using LineInterpretationTypes = torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.LineInterpretationTypes;
 using System;
 using System.Runtime.InteropServices;
 

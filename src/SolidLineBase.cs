@@ -14,14 +14,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     [ComVisible(false)]
     public abstract class SolidLineBase : AliasElement
     {
-        private Data.Interfaces.ISolidLine encapsulatedObject;
-        private Data.Interfaces.ILineConnector lineConnector;
+        private Interfaces.ISolidLine encapsulatedObject;
+        private Interfaces.ILineConnector lineConnector;
 
         /// <summary>
         /// The connector is not null-checked; a Type alias is registered against whatever was
         /// passed in.
         /// </summary>
-        protected SolidLineBase(Data.Interfaces.ISolidLine line, Data.Interfaces.ILineConnector lineConnector) : base(line)
+        protected SolidLineBase(Interfaces.ISolidLine line, Interfaces.ILineConnector lineConnector) : base(line)
         {
             if (line == null)
             {

@@ -88,7 +88,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// 
         /// [s]
         /// </summary>
-        [DataPropertyName("Duration")]
+        [DataPropertyName]
         public double Duration
         {
             get
@@ -113,7 +113,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// <summary>
         /// Phase of the traffic light
         /// </summary>
-        [DataPropertyName("Phase")]
+        [DataPropertyName]
         public TrafficLightPhaseType Phase
         {
             get

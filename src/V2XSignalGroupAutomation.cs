@@ -85,7 +85,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// <summary>
         /// Gets or sets the name of the signal group.
         /// </summary>
-        [DataPropertyName("Name")]
+        [DataPropertyName]
         public string Name
         {
             get { return encapsulatedObject.Name; }
@@ -112,7 +112,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// <summary>
         /// Gets or sets the description of the signal group.
         /// </summary>
-        [DataPropertyName("Description")]
+        [DataPropertyName]
         public string Description
         {
             get { return encapsulatedObject.Description; }

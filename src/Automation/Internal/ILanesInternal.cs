@@ -14,5 +14,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         IEnumerator GetEnumerator();
         ILaneInternal Item(int index);
         ILaneInternal ItemByLaneIndex(int Index);
+        bool Remove(RoadSideTypes Side);
     }
 }

@@ -12,5 +12,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
         int Count { get; }
         IEnumerator GetEnumerator();
         IRoadInternal Item(object Variable);
+        bool Remove(object Value);
     }
 }

@@ -21,6 +21,7 @@ namespace torneTec.Common.Automation
         public delegate TResult STACallWrapper<TResult, T1, T2, T3>(T1 arg1, T2 arg2, T3 arg3);
         public delegate TResult STACallWrapper<TResult, T1, T2, T3, T4>(T1 arg1, T2 arg2, T3 arg3, T4 arg4);
         public delegate TResult STACallWrapper<TResult, T1, T2, T3, T4, T5>(T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5);
+        public delegate TResult STACallWrapper<TResult, T1, T2, T3, T4, T5, T6, T7, T8>(T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5, T6 arg6, T7 arg7, T8 arg8);
         public delegate void STACallWrapperVoid();
         public delegate void STACallWrapperVoid<T1>(T1 arg1);
         public delegate void STACallWrapperVoid<T1, T2>(T1 arg1, T2 arg2);
@@ -64,6 +65,11 @@ namespace torneTec.Common.Automation
         public TResult Call<TResult, T1, T2, T3, T4, T5>(STACallWrapper<TResult, T1, T2, T3, T4, T5> method, T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5)
         {
             return Run(() => method(arg1, arg2, arg3, arg4, arg5));
+        }
+
+        public TResult Call<TResult, T1, T2, T3, T4, T5, T6, T7, T8>(STACallWrapper<TResult, T1, T2, T3, T4, T5, T6, T7, T8> method, T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5, T6 arg6, T7 arg7, T8 arg8)
+        {
+            return Run(() => method(arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8));
         }
 
         public void Call(STACallWrapperVoid method)

@@ -36,8 +36,9 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         }
 
         /// <summary>
-        /// Appends a shape made for this kind of element that has no owner yet; an ID another shape
-        /// has is replaced by the next free one. Returns the shape, or null where it is not taken.
+        /// Appends a shape made for this kind of element that has no owner yet; an ID that is not
+        /// positive or that another shape has is replaced by the next free one. Returns the shape,
+        /// or null where it is not taken.
         /// </summary>
         public IShape AddShape(IShape shape)
         {
@@ -46,7 +47,7 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             {
                 return null;
             }
-            if (ReadOnlyShapeList.Any(other => other.ID == newShape.ID))
+            if (newShape.ID <= 0 || ReadOnlyShapeList.Any(other => other.ID == newShape.ID))
             {
                 newShape.ID = NextShapeID();
             }
