@@ -7,7 +7,6 @@ using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ModelDesk.RoadGenerator.Plugins.RoadGeneratorPluginHosts;
 using torneTec.ModelDesk.Shared.Automation.Internal;
-using ModelDeskAutomationInterfaceDefinitions.Internal.RoadGenerator.Interfaces;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 using torneTec.ModelDesk.BaseLibraries.PluginHost;

@@ -15,8 +15,8 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             double heading = reference.AngleZ * Math.PI / 180.0;
             double cos = Math.Cos(heading);
             double sin = Math.Sin(heading);
-            double dx = absolute.ReadOnlyX - reference.ReadOnlyX;
-            double dy = absolute.ReadOnlyY - reference.ReadOnlyY;
+            double dx = absolute.ReadOnlyX - reference.X;
+            double dy = absolute.ReadOnlyY - reference.Y;
             return new JunctionPosition(cos * dx + sin * dy, -sin * dx + cos * dy, 0.0, absolute.AngleZ - reference.AngleZ);
         }
     }
