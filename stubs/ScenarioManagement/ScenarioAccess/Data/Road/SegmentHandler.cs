@@ -85,7 +85,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             switch (type)
             {
                 case SegmentTypes.Straight:
-                case SegmentTypes.Line:
                     return new Straight();
                 case SegmentTypes.Circular:
                     return new Circular();
@@ -93,7 +92,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
                 case SegmentTypes.GeneralSpiral:
                     return new Clothoid();
                 case SegmentTypes.Spline:
-                case SegmentTypes.Parameter:
                     return new Spline();
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type));

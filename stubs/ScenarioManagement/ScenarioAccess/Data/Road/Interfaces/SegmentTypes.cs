@@ -7,8 +7,8 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
         Circular,
         Clothoid,
         Spline,
-        Line,
-        Parameter,
-        GeneralSpiral
+        GeneralSpiral,
+        Line = Straight,
+        Parameter = Spline
     }
 }

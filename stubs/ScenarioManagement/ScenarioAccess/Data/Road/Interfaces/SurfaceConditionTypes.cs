@@ -2,14 +2,14 @@
 namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
 {
     /// <summary>
-    /// The automation casts these values to and from TireParameterTypesInternal, so the order is that enum's.
+    /// The automation casts these values to and from TireParameterTypesInternal, so the values are that enum's.
     /// </summary>
     public enum SurfaceConditionTypes
     {
-        Winter,
-        Summer,
-        Highperformance,
-        Normal,
-        Dry
+        Dry = 4,
+        Winter = 5,
+        Summer = 6,
+        Highperformance = 7,
+        Normal = 8
     }
 }
