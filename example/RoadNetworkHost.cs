@@ -5,6 +5,8 @@ using System.Xml.Linq;
 using torneTec.ModelDesk.RoadGenerator.Automation;
 using torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Core.FactoryManager;
+using torneTec.ScenarioManagement.ScenarioAccess.Data.Core.Utils;
+using torneTec.ScenarioManagement.ScenarioAccess.Data.Core.Utils.Interfaces;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.TrafficObject;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.TrafficObject.Interfaces;
@@ -19,12 +21,14 @@ namespace RoadNetworkExample
     {
         /// <summary>
         /// Opens a new network that is saved to <paramref name="filePath"/>; the traffic objects are
-        /// the files under the Objects folder next to it.
+        /// the files under the Objects folder next to it, and shapes export through the host's
+        /// serializer.
         /// </summary>
         public static IMARoadNetwork Open(string filePath)
         {
             string objectsFolder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(filePath)), TrafficObjectService.ObjectsFolderName);
             FactoryManager.Instance.Register<ITrafficObjectServiceHolder>(new TrafficObjectServiceHolder(TrafficObjectService.FromObjectsFolder(objectsFolder)));
+            FactoryManager.Instance.Register<IXmlDataContractSerializerFactory>(new XmlDataContractSerializerFactory());
             RoadNetwork network = new RoadNetwork();
             network.Name = Path.GetFileNameWithoutExtension(filePath);
             RoadNetworkAutomation automation = new RoadNetworkAutomation(network, filePath);

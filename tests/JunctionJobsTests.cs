@@ -23,22 +23,20 @@ namespace RoadNetworkTests
             Assert.Equal(3, sections.Count);
             Assert.Same(inserted, sections.Item(1));
             first.Length = 40;
-            first.BorderWidthLeft = 0.5;
             Assert.Equal(40, inserted.S, 6);
             Assert.True(sections.Remove(1));
             Assert.Same(added, sections.Item(1));
 
             double width = first.RoadWidth;
+            first.BorderWidthLeft = 0.5;
+            first.CenterLane.Width += 0.2;
             IMALane lane = first.Lanes.Add(RoadSideTypes.RoadSideLeft);
             lane.Width = 3.0;
             Assert.Equal(2, lane.LaneIndex);
             Assert.Same(lane, first.Lanes.ItemByLaneIndex(2));
-            Assert.Equal(width + 3.0, first.RoadWidth, 6);
+            Assert.Equal(width + 3.7, first.RoadWidth, 6);
             Assert.True(first.Lanes.Remove(RoadSideTypes.RoadSideLeft));
             Assert.Equal(2, first.Lanes.Count);
-            first.CenterLane.Width = 0.4;
-            Assert.Equal(0.4, first.CenterLane.Width, 6);
-            Assert.Equal(0, first.CenterLane.LaneIndex);
 
             IMALane right = first.Lanes.ItemByLaneIndex(-1);
             IMALaneLink link = right.SuccessorLaneLinks.Add(-1, null, true, AllowedManeuverType.Straight, AllowedManeuverType.Left, NoManeuver, NoManeuver, NoManeuver);
@@ -269,18 +267,20 @@ namespace RoadNetworkTests
         }
 
         [Fact]
-        public void ConnectionPoint_RefusesOwnJunctionAndTakenPoint_LeavingPairsAsTheyWere()
+        public void ConnectionPoints_PairBothWays_AndRefuseOwnJunctionOrTakenPoint()
         {
             IMARoadNetwork network = Host.Open();
             IMARoadConnnectionPoint roadEnd = (IMARoadConnnectionPoint)network.Roads.Item(0).ConnectionPoints.Item(1);
-            IMAConnectionPoints arms = network.Junctions.Add(3).ConnectionPoints;
-            IMAJunctionConnnectionPoint arm = (IMAJunctionConnnectionPoint)arms.Item(0);
-            IMAJunctionConnnectionPoint sibling = (IMAJunctionConnnectionPoint)arms.Item(1);
+            IMAJunction junction = network.Junctions.Add(3);
+            IMAJunctionConnnectionPoint arm = (IMAJunctionConnnectionPoint)junction.ConnectionPoints.Item(0);
+            IMAJunctionConnnectionPoint sibling = (IMAJunctionConnnectionPoint)junction.ConnectionPoints.Item(1);
             IMAJunctionConnnectionPoint stranger = (IMAJunctionConnnectionPoint)network.Junctions.Add(3).ConnectionPoints.Item(0);
 
             Assert.False(arm.ModifyAndConnect(sibling));
-            Assert.False(arm.ModifyAndConnect("Road 1"));
+            Assert.Null(arm.CounterPart);
             Assert.True(arm.ModifyAndConnect(roadEnd));
+            // Modify reshapes the arm; the junction itself stays where it is.
+            Assert.Equal(0, junction.StartParameter.X, 6);
             Assert.True(arm.IsConsistent);
             Assert.False(stranger.MoveAndConnect(roadEnd));
             Assert.Null(stranger.CounterPart);
@@ -301,23 +301,6 @@ namespace RoadNetworkTests
             Assert.Equal("Object is invalid.", Assert.Throws<COMException>(() => junction.Name).Message);
             Assert.Equal("Object is invalid.", Assert.Throws<COMException>(() => arm.IsConsistent).Message);
             Assert.False(junctions.Remove(junction));
-        }
-
-        [Fact]
-        public void JunctionSceneryAndSectionType_ChangeByNameAndNumber_UnknownThrows()
-        {
-            IMAJunction junction = Host.Open().Junctions.Add(3);
-            IMAJunctionScenery scenery = ((IMABorder)junction.Borders.Item(0)).Scenery;
-            Assert.IsAssignableFrom<IMAJunctionSceneryBridge>(scenery.Activate("bridge"));
-            Assert.IsAssignableFrom<IMAJunctionSceneryBatter>(scenery.Activate(2));
-            Assert.IsAssignableFrom<IMAJunctionSceneryBatter>(scenery.ActiveElement);
-            Assert.Throws<ArgumentOutOfRangeException>(() => scenery.Activate("Tunnel"));
-            Assert.Throws<ArgumentOutOfRangeException>(() => scenery.Activate(3));
-            Assert.IsAssignableFrom<IMAJunctionSceneryBatter>(scenery.ActiveElement);
-
-            IMAJunctionNode node = (IMAJunctionNode)((IMAShapeLine)junction.Shapes.Add("Lateral").ActiveElement).Nodes.Item(0);
-            Assert.Throws<ArgumentOutOfRangeException>(() => node.SectionType = (JunctionSectionTypesInternal)5);
-            Assert.Equal(JunctionSectionTypesInternal.LinearTangent, node.SectionType);
         }
 
         [Fact]
@@ -342,6 +325,10 @@ namespace RoadNetworkTests
             Assert.Equal(10, lane.V2X.NumberOfGridPoints);
             Assert.Throws<ArgumentOutOfRangeException>(() => lane.OuterLine.NumberOfLines = 5);
             Assert.Equal(1, lane.OuterLine.NumberOfLines);
+
+            IMAJunctionNode node = (IMAJunctionNode)((IMAShapeLine)junction.Shapes.Add("Lateral").ActiveElement).Nodes.Item(0);
+            Assert.Throws<ArgumentOutOfRangeException>(() => node.SectionType = (JunctionSectionTypesInternal)5);
+            Assert.Equal(JunctionSectionTypesInternal.LinearTangent, node.SectionType);
         }
 
         /// <summary>

@@ -19,15 +19,11 @@ namespace torneTec.Common.Automation
         public delegate TResult STACallWrapper<TResult, T1>(T1 arg1);
         public delegate TResult STACallWrapper<TResult, T1, T2>(T1 arg1, T2 arg2);
         public delegate TResult STACallWrapper<TResult, T1, T2, T3>(T1 arg1, T2 arg2, T3 arg3);
-        public delegate TResult STACallWrapper<TResult, T1, T2, T3, T4>(T1 arg1, T2 arg2, T3 arg3, T4 arg4);
         public delegate TResult STACallWrapper<TResult, T1, T2, T3, T4, T5>(T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5);
         public delegate TResult STACallWrapper<TResult, T1, T2, T3, T4, T5, T6, T7, T8>(T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5, T6 arg6, T7 arg7, T8 arg8);
         public delegate void STACallWrapperVoid();
         public delegate void STACallWrapperVoid<T1>(T1 arg1);
         public delegate void STACallWrapperVoid<T1, T2>(T1 arg1, T2 arg2);
-        public delegate void STACallWrapperVoid<T1, T2, T3>(T1 arg1, T2 arg2, T3 arg3);
-        public delegate void STACallWrapperVoid<T1, T2, T3, T4>(T1 arg1, T2 arg2, T3 arg3, T4 arg4);
-        public delegate void STACallWrapperVoid<T1, T2, T3, T4, T5>(T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5);
 
         /// <summary>
         /// True on every thread but the owner thread.
@@ -57,11 +53,6 @@ namespace torneTec.Common.Automation
             return Run(() => method(arg1, arg2, arg3));
         }
 
-        public TResult Call<TResult, T1, T2, T3, T4>(STACallWrapper<TResult, T1, T2, T3, T4> method, T1 arg1, T2 arg2, T3 arg3, T4 arg4)
-        {
-            return Run(() => method(arg1, arg2, arg3, arg4));
-        }
-
         public TResult Call<TResult, T1, T2, T3, T4, T5>(STACallWrapper<TResult, T1, T2, T3, T4, T5> method, T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5)
         {
             return Run(() => method(arg1, arg2, arg3, arg4, arg5));
@@ -85,21 +76,6 @@ namespace torneTec.Common.Automation
         public void Call<T1, T2>(STACallWrapperVoid<T1, T2> method, T1 arg1, T2 arg2)
         {
             Run(() => { method(arg1, arg2); return true; });
-        }
-
-        public void Call<T1, T2, T3>(STACallWrapperVoid<T1, T2, T3> method, T1 arg1, T2 arg2, T3 arg3)
-        {
-            Run(() => { method(arg1, arg2, arg3); return true; });
-        }
-
-        public void Call<T1, T2, T3, T4>(STACallWrapperVoid<T1, T2, T3, T4> method, T1 arg1, T2 arg2, T3 arg3, T4 arg4)
-        {
-            Run(() => { method(arg1, arg2, arg3, arg4); return true; });
-        }
-
-        public void Call<T1, T2, T3, T4, T5>(STACallWrapperVoid<T1, T2, T3, T4, T5> method, T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5)
-        {
-            Run(() => { method(arg1, arg2, arg3, arg4, arg5); return true; });
         }
 
         private TResult Run<TResult>(Func<TResult> method)

@@ -11,11 +11,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.AliasSupport
     {
         private readonly List<RoadDataPropertyReference> propertyReferences = new List<RoadDataPropertyReference>();
 
-        public IReadOnlyList<RoadDataPropertyReference> PropertyReferences
-        {
-            get { return propertyReferences; }
-        }
-
         /// <summary>
         /// Records an alias for a public property of this object; for a name that is no such property
         /// the reference is invalid and nothing is recorded.

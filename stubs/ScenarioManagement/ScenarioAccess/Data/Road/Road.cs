@@ -19,7 +19,7 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             Segments.Add(new Straight { Name = "Segment 1" });
             RoadStartParameter = new RoadStartParameter(Segments.StartParameter);
             StartConnectionPoint = new RoadConnectionPoint(this, true);
-            EndConnectionPoint = new RoadConnectionPoint(this, false);
+            EndConnectionPoint = new RoadConnectionEndPoint(this);
             connectionPointList.Add(StartConnectionPoint);
             connectionPointList.Add(EndConnectionPoint);
             Segments.GeometryChanged += (sender, e) => OnGeometryChanged();
