@@ -1,17 +1,21 @@
 namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
 {
+    /// <summary>
+    /// Lateral, Continuous, Repeating and Trajectory are the names the shape collection uses for the
+    /// four kinds of shape objects.
+    /// </summary>
     public enum ShapeTypesInternal
     {
         Line,
         ContinuousObject,
         RepeatingObject,
         TrajectoryObject,
-        Continuous,
         Station,
         Discrete,
         Stationary,
-        Lateral,
-        Repeating,
-        Trajectory
+        Lateral = Line,
+        Continuous = ContinuousObject,
+        Repeating = RepeatingObject,
+        Trajectory = TrajectoryObject
     }
 }
