@@ -19,10 +19,10 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.AliasSupport
         {
             if (GetType().GetProperty(dataPropertyName, BindingFlags.Public | BindingFlags.Instance) == null)
             {
-                return new RoadDataPropertyReference(PropertyReferenceType.Invalid, dataPropertyName, aliasName, description);
+                return new RoadDataPropertyReference(PropertyReferenceType.Invalid, dataPropertyName);
             }
 
-            RoadDataPropertyReference reference = new RoadDataPropertyReference(PropertyReferenceType.Alias, dataPropertyName, aliasName, description);
+            RoadDataPropertyReference reference = new RoadDataPropertyReference(PropertyReferenceType.Alias, dataPropertyName);
             propertyReferences.Add(reference);
             return reference;
         }

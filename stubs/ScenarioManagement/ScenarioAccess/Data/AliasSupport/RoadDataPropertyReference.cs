@@ -6,20 +6,14 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.AliasSupport
 {
     public class RoadDataPropertyReference : IRoadDataPropertyReference
     {
-        public RoadDataPropertyReference(PropertyReferenceType type, string dataPropertyName, string aliasName, string description)
+        public RoadDataPropertyReference(PropertyReferenceType type, string dataPropertyName)
         {
             Type = type;
             DataPropertyName = dataPropertyName;
-            AliasName = aliasName;
-            Description = description;
         }
 
         public PropertyReferenceType Type { get; }
 
         public string DataPropertyName { get; }
-
-        public string AliasName { get; }
-
-        public string Description { get; }
     }
 }

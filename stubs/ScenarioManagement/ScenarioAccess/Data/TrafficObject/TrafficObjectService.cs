@@ -19,29 +19,9 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.TrafficObject
         /// <summary>
         /// A service that offers no traffic objects.
         /// </summary>
-        public TrafficObjectService()
+        private TrafficObjectService()
         {
             TrafficObjects = new ReadOnlyCollection<string>(names);
-        }
-
-        /// <summary>
-        /// A service offering one traffic object per name (a path relative to the Objects folder);
-        /// the type ids follow the order of the names, starting at 1.
-        /// </summary>
-        public TrafficObjectService(IEnumerable<string> relativePaths) : this()
-        {
-            foreach (string relativePath in relativePaths)
-            {
-                string name = Normalize(relativePath);
-                Add(new TrafficObject
-                {
-                    Name = System.IO.Path.GetFileName(name),
-                    Description = string.Empty,
-                    Path = ObjectsFolderName + System.IO.Path.DirectorySeparatorChar + name,
-                    DAEPath = ObjectsFolderName + System.IO.Path.DirectorySeparatorChar + name + ".dae",
-                    SimulationID = names.Count + 1,
-                });
-            }
         }
 
         /// <summary>

@@ -1,8 +1,0 @@
-// Stand-in for the host's older road data model: a collection whose items are inserted and removed by
-// key and kept ordered by key (the layer list of maps); it works like the newer model's ItemHandler.
-namespace torneTec.ModelDesk.RoadGenerator.Data
-{
-    public abstract partial class ItemHandler<TKey, TItem> : torneTec.ScenarioManagement.ScenarioAccess.Data.Road.ItemHandler<TKey, TItem>
-    {
-    }
-}
