@@ -1,8 +1,3 @@
-using System;
-using System.Collections;
-using System.Runtime.InteropServices;
-using torneTec.ModelDesk.RoadGenerator.Automation;
-using torneTec.ModelDesk.RoadGenerator.Automation.Internal;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 
 namespace torneTec.ModelDesk.RoadGenerator.Automation.Internal
