@@ -2,7 +2,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.DefaultValues;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 
 namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
