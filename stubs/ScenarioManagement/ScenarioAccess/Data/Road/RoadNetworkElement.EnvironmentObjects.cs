@@ -1,9 +1,9 @@
-// Stand-in for the host's road data model: the environment objects placed in a junction.
+// Stand-in for the host's road data model: the environment objects placed along a road or in a junction.
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 
 namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 {
-    public partial class Junction
+    public abstract partial class RoadNetworkElement
     {
         private readonly EnvironmentObjectList environmentObjects = new EnvironmentObjectList();
 
@@ -13,7 +13,7 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         }
 
         /// <summary>
-        /// Adds the object to the junction (see EnvironmentObjectList.Add); null where it is not taken.
+        /// Adds the object to the road or junction (see EnvironmentObjectList.Add); null where it is not taken.
         /// </summary>
         public IEnvironmentObject AddEnvironmentObject(IEnvironmentObject environmentObject)
         {
