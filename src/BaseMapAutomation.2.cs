@@ -56,7 +56,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     /// Gets the reference point automation.
     /// </summary>
     /// <value>The reference point.</value>
-    public IReferencePointInternal ReferencePoint
+    public IRoadReferencePointBasicInternal ReferencePoint
     {
       get { return this.m_ReferencePointAutomation; }
     }

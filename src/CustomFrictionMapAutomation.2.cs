@@ -322,6 +322,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             {
                 return CustomFrictionMap.Length;
             }
+            set { CustomFrictionMap.Length = value; }
         }
 
         /// <summary>
@@ -402,6 +403,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             {
                 return CustomFrictionMap.Width;
             }
+            set { CustomFrictionMap.Width = value; }
         }
 
         /// <summary>
@@ -411,9 +413,9 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             get
             {
-                // Returned directly because the map stores its table type in the automation enum
-                // already; no translation is needed here.
-                return CustomFrictionMap.FrictionMapTableType;
+                // Cast directly because the map's table types have the values of the automation
+                // enum; no translation is needed here.
+                return (CustomFrictionMapTypeInternal)CustomFrictionMap.FrictionMapTableType;
             }
         }
 

@@ -13,7 +13,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     [ComDefaultInterface(typeof(IMAReferencePoint))]
     [ClassInterface(ClassInterfaceType.None)]
     [ComVisible(true)]
-    public class ReferencePointAutomation : ValidElement, Internal.IReferencePointInternal, IMAReferencePoint
+    public class ReferencePointAutomation : ValidElement, Internal.IReferencePointInternal, Internal.IRoadReferencePointBasicInternal, IMAReferencePoint
     {
         /// <summary>
         /// The wrapped point is kept by reference, so S and D read and write it in place rather

@@ -156,7 +156,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// </summary>
         public TireParameterTypesInternal TireParameter
         {
-            get { return TireMap.Tireparameter; }
+            get { return (TireParameterTypesInternal)TireMap.Tireparameter; }
             set
             {
                 // The public enum is cast to SurfaceConditionTypes. Only Ice, Snow, Dry and Wet

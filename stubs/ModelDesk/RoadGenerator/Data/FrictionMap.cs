@@ -4,6 +4,11 @@ namespace torneTec.ModelDesk.RoadGenerator.Data
 {
     public partial class FrictionMap : TableMap
     {
+        public override MapTypes Type
+        {
+            get { return MapTypes.FrictionMap; }
+        }
+
         public double Friction { get; set; } = 1.0;
 
         public FrictionMapType FrictionMapTableType { get; set; } = FrictionMapType.ConstantFriction;

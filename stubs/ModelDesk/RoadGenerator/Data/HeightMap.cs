@@ -3,5 +3,9 @@ namespace torneTec.ModelDesk.RoadGenerator.Data
 {
     public partial class HeightMap : TableMap
     {
+        public override MapTypes Type
+        {
+            get { return MapTypes.mtCustom; }
+        }
     }
 }

@@ -2,7 +2,7 @@
 // (columns) and a D vector (rows).
 namespace torneTec.ModelDesk.RoadGenerator.Data
 {
-    public abstract partial class TableMap
+    public abstract partial class TableMap : BaseMap
     {
         private double[] vectorS = { 0.0, 10.0 };
         private double[] vectorD = { -2.0, 2.0 };
@@ -12,6 +12,18 @@ namespace torneTec.ModelDesk.RoadGenerator.Data
         {
             Map = new MapMatrix(() => values);
         }
+
+        /// <summary>
+        /// Length along the road; a new table's S vector spans it.
+        /// </summary>
+        public double Length { get; set; } = 10.0;
+
+        /// <summary>
+        /// Width across the road; a new table's D vector spans it.
+        /// </summary>
+        public double Width { get; set; } = 4.0;
+
+        public TextureType TextureType { get; set; } = TextureType.Undefined;
 
         /// <summary>
         /// The value grid; writes through it change the table.
