@@ -1,4 +1,5 @@
-// Stand-in for the host's older road data model: the base of the surface maps, placed at its start point.
+// Stand-in for the host's older road data model: the base of the surface maps, placed at its start point
+// and covering Length along and Width across the road.
 namespace torneTec.ModelDesk.RoadGenerator.Data
 {
     public abstract partial class BaseMap
@@ -19,5 +20,15 @@ namespace torneTec.ModelDesk.RoadGenerator.Data
         }
 
         public abstract MapTypes Type { get; }
+
+        /// <summary>
+        /// Length along the road; a new table map's S vector spans it.
+        /// </summary>
+        public double Length { get; set; } = 10.0;
+
+        /// <summary>
+        /// Width across the road; a new table map's D vector spans it.
+        /// </summary>
+        public double Width { get; set; } = 4.0;
     }
 }

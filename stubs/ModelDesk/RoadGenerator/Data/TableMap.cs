@@ -13,16 +13,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Data
             Map = new MapMatrix(() => values);
         }
 
-        /// <summary>
-        /// Length along the road; a new table's S vector spans it.
-        /// </summary>
-        public double Length { get; set; } = 10.0;
-
-        /// <summary>
-        /// Width across the road; a new table's D vector spans it.
-        /// </summary>
-        public double Width { get; set; } = 4.0;
-
         public TextureType TextureType { get; set; } = TextureType.Undefined;
 
         /// <summary>

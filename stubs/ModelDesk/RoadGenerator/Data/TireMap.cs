@@ -8,10 +8,6 @@ namespace torneTec.ModelDesk.RoadGenerator.Data
             get { return MapTypes.TireMap; }
         }
 
-        public double Length { get; set; } = 10.0;
-
-        public double Width { get; set; } = 4.0;
-
         public SurfaceConditionTypes Tireparameter { get; set; } = SurfaceConditionTypes.Dry;
     }
 }
