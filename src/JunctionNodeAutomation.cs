@@ -38,10 +38,10 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             // The relative coordinates live on the relative position object rather than on the
             // node, so their aliases must be registered against that container; every other
-            // property name goes to the base class.
+            // property name goes to the current node.
             if (PropertyName.Equals("RelativeX") || PropertyName.Equals("RelativeY"))
                 return this.AddAlias(PropertyName, (torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.IPropertyReferenceContainer)((torneTec.ScenarioManagement.ScenarioAccess.Data.Road.JunctionNode)this.EncapsulatedObject).RelativePosition);
-            return base.AddAlias(PropertyName);
+            return this.AddAlias(PropertyName, this.EncapsulatedObject);
         }
 
         public JunctionSectionTypesInternal SectionType

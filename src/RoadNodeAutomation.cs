@@ -163,7 +163,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 			}
 			else
 			{
-				return base.AddAlias(PropertyName);
+				return this.AddAlias(PropertyName, this.EncapsulatedObject);
 			}
 		}
 		#endregion

@@ -202,13 +202,18 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                             int num = list.IndexOf(list.FirstOrDefault((RouteElementAutomation item) => item.EncapsulatedObject.Equals(oldItem)));
                             if (num >= 0)
                             {
+                                list[num].IsValid = false;
                                 list.RemoveAt(num);
                             }
                         }
                         break;
                     }
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
-                    // Cleared wrappers are not invalidated here.
+                    // Every wrapper is invalidated before the list is cleared.
+                    foreach (RouteElementAutomation route in list)
+                    {
+                        route.IsValid = false;
+                    }
                     list.Clear();
                     break;
             }

@@ -331,6 +331,17 @@ namespace RoadNetworkTests
             Assert.Equal(JunctionSectionTypesInternal.LinearTangent, node.SectionType);
         }
 
+        [Fact]
+        public void RemovedRouteElement_HeldWrapperThrowsObjectIsInvalid()
+        {
+            IMARoute route = RoadJunctionRoad(out _).Routes.Add("R");
+            Assert.True(route.AddElement(route.PossibleSuccessors.Item("Road 1")));
+            Assert.True(route.AddElement(route.PossibleSuccessors.Item(0)));
+            IMARouteElement east = route.Route.Item(2);
+            Assert.True(route.RemoveLastElement());
+            Assert.Equal("Object is invalid.", Assert.Throws<COMException>(() => east.Name).Message);
+        }
+
         /// <summary>
         /// Road 1 ends at arm 1 of a three-arm junction; Road 2 leaves at arm 2 and comes back at arm 3.
         /// </summary>

@@ -113,5 +113,15 @@ namespace RoadNetworkTests
                 Assert.Equal("Object is invalid.", Assert.Throws<COMException>(call).Message);
             }
         }
+
+        [Fact]
+        public void NodeTypeChange_HeldNodeWrapperPublishesAliasOnItsNewNode()
+        {
+            var line = (IMAShapeLine)Host.Open().Junctions.Add(3).Shapes.Add("Lateral").ActiveElement;
+            var node = (IMAJunctionNode)line.Nodes.Item(1);
+            Assert.False(node.AddAlias("StartAngle"));
+            node.SectionType = JunctionSectionTypesInternal.Spline;
+            Assert.True(node.AddAlias("StartAngle"));
+        }
     }
 }
