@@ -138,10 +138,10 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
                 return false;
             }
 
-            Links(successor).Add(new LaneLink(this, target, connectionPoint, allowedManeuver));
+            Links(successor).Add(new LaneLink(target, allowedManeuver));
             if (bidirectional && FindLink(target.Links(!successor), this) == null)
             {
-                target.Links(!successor).Add(new LaneLink(target, this, null, allowedManeuver));
+                target.Links(!successor).Add(new LaneLink(this, allowedManeuver));
             }
 
             return true;

@@ -19,16 +19,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;
 
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        public TItem this[int index]
-        {
-            get { return items[index]; }
-        }
-
         /// <summary>
         /// The key an item is stored under.
         /// </summary>
@@ -88,11 +78,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
                 }
             }
             return default(TItem);
-        }
-
-        public int IndexOf(TItem item)
-        {
-            return items.IndexOf(item);
         }
 
         public IEnumerator<TItem> GetEnumerator()

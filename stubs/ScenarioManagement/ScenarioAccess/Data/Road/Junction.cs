@@ -27,7 +27,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         {
             Name = "Junction";
             JunctionConnectionPoints = new ReadOnlyObservableCollectionWithPublicEvents<IJunctionConnectionPointExtended>(junctionConnectionPoints);
-            Paths = new ReadOnlyObservableCollection<CheckedTrajectory>(paths);
             referencePoint.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(ReferencePoint));
             for (int i = 0; i < 3; i++)
             {
@@ -51,11 +50,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         }
 
         public ReadOnlyObservableCollectionWithPublicEvents<IJunctionConnectionPointExtended> JunctionConnectionPoints { get; }
-
-        /// <summary>
-        /// One path for each ordered pair of connection points.
-        /// </summary>
-        public ReadOnlyObservableCollection<CheckedTrajectory> Paths { get; }
 
         /// <summary>
         /// The paths whose check fails.

@@ -8,10 +8,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         private readonly JunctionPosition absolutePosition = new JunctionPosition();
         private bool synchronizing;
 
-        public JunctionNode() : this(null, new Point())
-        {
-        }
-
         public JunctionNode(Junction junction, Point relativePosition) : base(relativePosition)
         {
             Junction = junction;

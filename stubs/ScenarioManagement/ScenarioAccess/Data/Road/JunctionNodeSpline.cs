@@ -8,10 +8,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         private double startAngle;
         private double tangent;
 
-        public JunctionNodeSpline() : this(null, new Point())
-        {
-        }
-
         public JunctionNodeSpline(Junction junction, Point relativePosition) : base(junction, relativePosition)
         {
         }

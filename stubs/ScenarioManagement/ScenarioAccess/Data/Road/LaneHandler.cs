@@ -24,11 +24,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 
         public LaneSection Owner { get; }
 
-        public int Count
-        {
-            get { return lanes.Count; }
-        }
-
         public int NrOfLeftLanes
         {
             get { return CountLanes(true); }

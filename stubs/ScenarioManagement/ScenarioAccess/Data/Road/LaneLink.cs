@@ -8,22 +8,13 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
     {
         private AllowedManeuverType allowedManeuver;
 
-        public LaneLink(IBasicLane sourceLane, IBasicLane targetLane, RoadConnectionPoint connectionPoint, AllowedManeuverType allowedManeuver)
+        public LaneLink(IBasicLane targetLane, AllowedManeuverType allowedManeuver)
         {
-            SourceLane = sourceLane;
             TargetLane = targetLane;
-            ConnectionPoint = connectionPoint;
             this.allowedManeuver = allowedManeuver & AllowedManeuverType.All;
         }
 
-        public IBasicLane SourceLane { get; }
-
         public IBasicLane TargetLane { get; }
-
-        /// <summary>
-        /// The connection point the link crosses; null for a link inside the road.
-        /// </summary>
-        public RoadConnectionPoint ConnectionPoint { get; }
 
         public AllowedManeuverType AllowedManeuver
         {

@@ -63,34 +63,5 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             base.RemoveItem(index);
             section.Handler = null;
         }
-
-        protected override void SetItem(int index, LaneSection item)
-        {
-            if (item == null)
-            {
-                throw new ArgumentNullException(nameof(item));
-            }
-
-            LaneSection old = this[index];
-            old.RemoveAllLaneLinks();
-            item.Handler = this;
-            base.SetItem(index, item);
-            old.Handler = null;
-        }
-
-        protected override void MoveItem(int oldIndex, int newIndex)
-        {
-            if (oldIndex >= Count - 1 || newIndex >= Count - 1)
-            {
-                throw new InvalidOperationException("The end stays the last section.");
-            }
-
-            base.MoveItem(oldIndex, newIndex);
-        }
-
-        protected override void ClearItems()
-        {
-            throw new InvalidOperationException("A road keeps at least one section.");
-        }
     }
 }

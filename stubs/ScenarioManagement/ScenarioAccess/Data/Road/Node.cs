@@ -5,10 +5,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 {
     public abstract partial class Node : Element, INode
     {
-        protected Node() : this(new Point())
-        {
-        }
-
         protected Node(Point relativePosition)
         {
             RelativePosition = relativePosition ?? new Point();

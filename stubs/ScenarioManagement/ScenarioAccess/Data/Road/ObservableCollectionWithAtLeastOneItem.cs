@@ -22,10 +22,5 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             }
             base.RemoveItem(index);
         }
-
-        protected override void ClearItems()
-        {
-            throw new InvalidOperationException("The collection keeps at least one item.");
-        }
     }
 }

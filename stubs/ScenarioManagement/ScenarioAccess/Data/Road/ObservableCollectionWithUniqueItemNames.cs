@@ -13,12 +13,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             base.InsertItem(index, item);
         }
 
-        protected override void SetItem(int index, T item)
-        {
-            item.Name = UniqueName(this[index], item.Name);
-            base.SetItem(index, item);
-        }
-
         /// <summary>
         /// The name itself where no other item has it, else the name with the first free number.
         /// </summary>

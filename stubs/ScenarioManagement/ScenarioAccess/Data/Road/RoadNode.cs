@@ -8,10 +8,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
     {
         private RoadSectionTypes sectionType = RoadSectionTypes.NoArc;
 
-        public RoadNode()
-        {
-        }
-
         public RoadNode(Road road, double s, double d) : base(new Point(s, d))
         {
             Road = road;

@@ -285,10 +285,5 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             old.Handler = null;
             Recalculate();
         }
-
-        protected override void ClearItems()
-        {
-            throw new InvalidOperationException("A road keeps at least one segment.");
-        }
     }
 }

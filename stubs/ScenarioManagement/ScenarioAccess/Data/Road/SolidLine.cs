@@ -11,10 +11,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         private double width = 0.12;
         private Color lineColor = Color.White;
 
-        public SolidLine() : this(SingleLineTypes.Solid)
-        {
-        }
-
         protected SolidLine(SingleLineTypes type)
         {
             this.type = type;

@@ -31,24 +31,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             Renumber(index);
         }
 
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            Renumber(index);
-        }
-
-        protected override void SetItem(int index, UserSignal item)
-        {
-            base.SetItem(index, item);
-            Renumber(index);
-        }
-
-        protected override void MoveItem(int oldIndex, int newIndex)
-        {
-            base.MoveItem(oldIndex, newIndex);
-            Renumber(System.Math.Min(oldIndex, newIndex));
-        }
-
         private void Renumber(int from)
         {
             for (int i = from; i < Count; i++)

@@ -4,7 +4,5 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
     public partial interface ICheckedTrajectory
     {
         ITrajectory Trajectory { get; }
-
-        bool IsValid { get; }
     }
 }

@@ -3,8 +3,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
 {
     public partial interface IJunctionPosition : IPoint
     {
-        double Z { get; set; }
-
         double AngleZ { get; set; }
     }
 }

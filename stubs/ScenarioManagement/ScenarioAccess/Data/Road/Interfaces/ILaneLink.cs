@@ -3,8 +3,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
 {
     public interface ILaneLink
     {
-        IBasicLane SourceLane { get; }
-
         IBasicLane TargetLane { get; }
 
         AllowedManeuverType AllowedManeuver { get; set; }

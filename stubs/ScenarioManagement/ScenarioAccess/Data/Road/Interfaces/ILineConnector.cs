@@ -8,8 +8,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
     {
         ISolidLine Line { get; }
 
-        SingleLineTypes LineType { get; }
-
         ILineConnector AdditionalConnector { get; }
 
         double LineDistance { get; set; }

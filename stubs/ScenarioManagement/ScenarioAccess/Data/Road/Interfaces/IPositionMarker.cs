@@ -3,10 +3,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
 {
     public partial interface IPositionMarker : IPropertyReferenceContainer
     {
-        string Name { get; set; }
-
         int ID { get; set; }
-
-        string Description { get; set; }
     }
 }

@@ -5,13 +5,7 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
 {
     public partial interface IShape : INotifyPropertyChanged
     {
-        string Name { get; set; }
-
-        string Description { get; set; }
-
         int ID { get; set; }
-
-        RoadNetworkTypes Type { get; }
 
         void ChangeShapeObjectType(ShapeObjectTypes type);
     }

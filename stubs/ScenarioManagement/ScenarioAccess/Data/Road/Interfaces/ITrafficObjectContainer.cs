@@ -5,8 +5,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
 {
     public interface ITrafficObjectContainer
     {
-        string TrafficObjectPath { get; set; }
-
         ITrafficObject TrafficObject { get; }
     }
 }
