@@ -56,10 +56,16 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             get
             {
-                // Only three settlement types map to automation values; any other value throws
+                // Only these six settlement types map to automation values; any other value throws
                 // rather than returning a default.
                 switch (this.EncapsulatedObject.SettlementType)
                 {
+                    case ESSettlementTypes.Metro:
+                        return BuildingTypesInternal.Metro;
+                    case ESSettlementTypes.Urban:
+                        return BuildingTypesInternal.Urban;
+                    case ESSettlementTypes.Rural:
+                        return BuildingTypesInternal.Rural;
                     case ESSettlementTypes.Uninhabited:
                         return BuildingTypesInternal.eUNINHABITED;
                     case ESSettlementTypes.Village:

@@ -59,7 +59,20 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 {
                     return JunctionSceneryTypes.eOPEN_FIELD2;
                 }
-                // Any section type other than the three handled here throws.
+                else if (this.EncapsulatedObject.Type == EnvironmentSectionTypes.Adapt)
+                {
+                    return JunctionSceneryTypes.Adapt;
+                }
+                else if (this.EncapsulatedObject.Type == EnvironmentSectionTypes.Bridge)
+                {
+                    return JunctionSceneryTypes.Bridge;
+                }
+                else if (this.EncapsulatedObject.Type == EnvironmentSectionTypes.Batter)
+                {
+                    // A cutting is wrapped as a batter section.
+                    return JunctionSceneryTypes.Cutting;
+                }
+                // Any section type other than the six handled here throws.
                 throw new ArgumentOutOfRangeException();
             }
         }

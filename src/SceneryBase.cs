@@ -88,6 +88,31 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 {
                     return SceneryTypesInternal.Default;
                 }
+                else if (EncapsulatedObject.Type == Data.Road.Interfaces.EnvironmentSectionTypes.Alley)
+                {
+                    return SceneryTypesInternal.Alley;
+                }
+                else if (EncapsulatedObject.Type == Data.Road.Interfaces.EnvironmentSectionTypes.Highway)
+                {
+                    return SceneryTypesInternal.Highway;
+                }
+                else if (EncapsulatedObject.Type == Data.Road.Interfaces.EnvironmentSectionTypes.CountryRoad)
+                {
+                    return SceneryTypesInternal.CountryRoad;
+                }
+                else if (EncapsulatedObject.Type == Data.Road.Interfaces.EnvironmentSectionTypes.Bridge)
+                {
+                    return SceneryTypesInternal.Bridge;
+                }
+                else if (EncapsulatedObject.Type == Data.Road.Interfaces.EnvironmentSectionTypes.Batter)
+                {
+                    return SceneryTypesInternal.Batter;
+                }
+                else if (EncapsulatedObject.Type == Data.Road.Interfaces.EnvironmentSectionTypes.Town)
+                {
+                    // Town is the section type the scripting name City activates.
+                    return SceneryTypesInternal.City;
+                }
                 else
                 {
                     throw new ArgumentOutOfRangeException();

@@ -83,6 +83,11 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                             return SegmentTypesInternal.Line;
                         }
 
+                    case Data.Road.Interfaces.SegmentTypes.Circular:
+                        {
+                            return SegmentTypesInternal.Circle;
+                        }
+
                     case Data.Road.Interfaces.SegmentTypes.Clothoid:
                         {
                             return SegmentTypesInternal.Clothoid;

@@ -124,6 +124,18 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 {
                     return ShapeTypesInternal.Discrete;
                 }
+                else if (EncapsulatedObject.ShapeObject.Type == Data.Road.Interfaces.ShapeObjectTypes.Line)
+                {
+                    return ShapeTypesInternal.Line;
+                }
+                else if (EncapsulatedObject.ShapeObject.Type == Data.Road.Interfaces.ShapeObjectTypes.RepeatingObject)
+                {
+                    return ShapeTypesInternal.RepeatingObject;
+                }
+                else if (EncapsulatedObject.ShapeObject.Type == Data.Road.Interfaces.ShapeObjectTypes.TrajectoryObject)
+                {
+                    return ShapeTypesInternal.TrajectoryObject;
+                }
                 // Any shape object type not listed above is reported as Stationary.
                 return ShapeTypesInternal.Stationary;
             }

@@ -33,6 +33,31 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             {
                 switch (EncapsulatedObject.GeometryType)
                 {
+                    case Data.Interfaces.GeometryTypes.ConcreteBarrier:
+                        {
+                            return GeometryTypesInternal.ConcreteBarrier;
+                        }
+
+                    case Data.Interfaces.GeometryTypes.YellowBarrier:
+                        {
+                            return GeometryTypesInternal.YellowBarrier;
+                        }
+
+                    case Data.Interfaces.GeometryTypes.RedAndWhiteBarrier:
+                        {
+                            return GeometryTypesInternal.RedAndWhiteBarrier;
+                        }
+
+                    case Data.Interfaces.GeometryTypes.GuardRail:
+                        {
+                            return GeometryTypesInternal.GuardRail;
+                        }
+
+                    case Data.Interfaces.GeometryTypes.CustomGeometry:
+                        {
+                            return GeometryTypesInternal.CustomGeometry;
+                        }
+
                     case Data.Interfaces.GeometryTypes.Circle:
                         {
                             return GeometryTypesInternal.Circle;

@@ -56,9 +56,19 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             get
             {
-                // Only Botts dots, broken and solid lines are mapped; any other line type throws.
+                // Only solid, dashed, bicolor, Botts dots and broken lines are mapped; any other line
+                // type throws.
                 switch (encapsulatedObject.Type)
                 {
+                    case Interfaces.SingleLineTypes.Dashed:
+                        {
+                            return LineTypesInternal.Dash;
+                        }
+
+                    case Interfaces.SingleLineTypes.Bicolor:
+                        {
+                            return LineTypesInternal.Bicolor;
+                        }
 
                     case Interfaces.SingleLineTypes.Botts_Dots:
                         {

@@ -331,6 +331,52 @@ namespace RoadNetworkTests
             Assert.Equal(2, segments.Count);
         }
 
+        [Theory]
+        [InlineData("segment", "Straight", "Circular", "Clothoid", "Spline")]
+        [InlineData("line", "Solid", "Dash", "Bicolor")]
+        [InlineData("preset", "LinePresetsInternalSingleSolid", "LinePresetsInternalSingleSolidDouble", "LinePresetsInternalSingleSolidDoubled",
+            "LinePresetsInternalSingleSolidBroken", "LinePresetsInternalSingleBroken", "LinePresetsInternalSingleBrokenDouble",
+            "LinePresetsInternalSingleDashed", "LinePresetsInternalSingleDashedDouble", "LinePresetsInternalPlain")]
+        [InlineData("scenery", "Highway", "CountryRoad", "Alley", "Bridge", "Batter", "City")]
+        [InlineData("building", "Metro", "Urban", "Rural")]
+        [InlineData("junction scenery", "Adapt", "Bridge", "Cutting")]
+        [InlineData("shape", "Line", "ContinuousObject", "RepeatingObject", "TrajectoryObject")]
+        [InlineData("geometry", "GuardRail", "ConcreteBarrier", "RedAndWhiteBarrier", "YellowBarrier", "CustomGeometry")]
+        [InlineData("road heights", "CustomHeightSurface", "HeightSine", "Trapezoid")]
+        [InlineData("junction heights", "CustomSurface")]
+        [InlineData("road friction", "Friction", "TireModel")]
+        [InlineData("junction friction", "CustomFrictionMap", "TireFrictionMap")]
+        public void Rule_TypeReadsBackWhatWasActivatedOrAdded(string kind, params string[] names)
+        {
+            IMARoadNetwork network = Host.Open();
+            IMARoad road = network.Roads.Item(0);
+            IMAJunction junction = network.Junctions.Add(3);
+            IMALineProperty outer = road.LaneSections.Item(0).Lanes.ItemByLaneIndex(-1).OuterLine;
+            Func<string, object> make = kind switch
+            {
+                "segment" => road.Segments.Item(0).Activate,
+                "line" => name => outer.Lines.Item(0).Activate(Enum.Parse<LineTypesInternal>(name)),
+                "preset" => name => { outer.Preset = Enum.Parse<LinePresetsInternal>(name); return outer; },
+                "scenery" => road.Sceneries.Item(0).Activate,
+                "building" => ((IMACityScenery)road.Sceneries.Item(0).Activate("City")).BuildingType.Activate,
+                "junction scenery" => ((IMABorder)junction.Borders.Item(1)).Scenery.Activate,
+                "shape" => road.Shapes.Add("Line").Activate,
+                "geometry" => ((IMAShapeContinuousObject)road.Shapes.Add("Continuous").ActiveElement).Geometry.Activate,
+                "road heights" => name => road.Surface.AdditionalHeightProfile.Add(Enum.Parse<HeightBasedSurfaceTypes>(name)),
+                "junction heights" => name => junction.Surface.AdditionalHeightProfile.Add(Enum.Parse<HeightBasedSurfaceTypes>(name)),
+                "road friction" => name => road.Surface.Friction.Add(Enum.Parse<FrictionBasedSurfaceTypes>(name)),
+                _ => name => junction.Surface.Friction.Add(Enum.Parse<FrictionBasedSurfaceTypes>(name)),
+            };
+            foreach (string name in names)
+            {
+                object made = make(name);
+                object type = made is IMALineProperty ? outer.Preset : made.GetType().GetInterfaces()
+                    .First(i => i.Name.StartsWith("IMA") && i.GetProperty("Type") != null).GetProperty("Type").GetValue(made);
+                Assert.Equal(Enum.Parse(type.GetType(), name), type);
+                Assert.IsType(made.GetType(), make(type.ToString()));
+            }
+        }
+
         private static void AssertInvalid(Func<object> call)
         {
             COMException error = Assert.Throws<COMException>(call);
