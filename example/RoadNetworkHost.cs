@@ -60,7 +60,7 @@ namespace RoadNetworkExample
                 new XAttribute("Name", network.Name ?? string.Empty),
                 new XAttribute("Author", network.Author ?? string.Empty),
                 new XAttribute("Description", network.Description ?? string.Empty),
-                network.Roads.Select(road => new XElement("Road", new XAttribute("Name", road.Name))),
+                network.Roads.Select(road => new XElement("Road", new XAttribute("Name", road.Name), new XAttribute("Length", road.Length))),
                 network.Junctions.Select(junction => new XElement("Junction", new XAttribute("Name", junction.Name))),
                 network.Routes.Select(route => new XElement("Route", new XAttribute("Name", route.Name))))
                 .Save(path);

@@ -39,6 +39,7 @@ namespace RoadNetworkTests
             Assert.Equal(LineInterpretationTypes.Centered, net.LineInterpretationType);
             Assert.Equal(LineLengthCalculationType.Ly, net.LineLengthCalculationType);
             Assert.True(net.AddAlias("TrafficType"));
+            Assert.False(net.AddAlias("TrafficType"));
             Assert.False(net.AddAlias("Name"));
         }
 
@@ -66,6 +67,7 @@ namespace RoadNetworkTests
             XElement openDrive = XElement.Load(xodr);
             Assert.Equal("Ann", (string)openDrive.Element("header").Attribute("vendor"));
             Assert.Equal(new[] { "Road 1" }, openDrive.Elements("road").Select(r => (string)r.Attribute("name")));
+            Assert.Equal(100, (double)openDrive.Element("road").Attribute("length"), 6);
         }
 
         [Fact]

@@ -18,14 +18,19 @@ namespace RoadNetworkTests
     [Collection(nameof(RoadsideJobsTests))]
     public class RoadsideJobsTests
     {
-        private static IMARoadNetwork OpenWithObjects(params string[] objectFiles)
+        internal static IMARoadNetwork OpenWithObjects(params string[] objectFiles)
+        {
+            return OpenWithObjects(Array.ConvertAll(objectFiles, file => (file, string.Empty)));
+        }
+
+        private static IMARoadNetwork OpenWithObjects(params (string File, string Text)[] objectFiles)
         {
             string folder = Path.Combine(Path.GetTempPath(), "roadnet-" + Guid.NewGuid().ToString("N"));
-            foreach (string file in objectFiles)
+            foreach ((string file, string text) in objectFiles)
             {
                 string path = Path.Combine(folder, "Objects", file);
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllText(path, string.Empty);
+                File.WriteAllText(path, text);
             }
             return RoadNetworkHost.Open(Path.Combine(folder, "net.xml"));
         }
@@ -287,6 +292,18 @@ namespace RoadNetworkTests
             {
                 Assert.Equal("Object is invalid.", Assert.Throws<COMException>(call).Message);
             }
+        }
+
+        [Fact]
+        public void TrafficObjectFile_GivesDynamicOrientationAndDescription()
+        {
+            var placed = (IMARoadEnvironmentObject)OpenWithObjects(("Van.osgb", "Dynamic=true\nOrientation=90\nDescription=Delivery van\n"), ("Tree.osgb", "mesh\n")).Roads.Add().Objects.Add(10, 0);
+            var van = (IMATrafficObjectType)placed.TrafficObjectType.Activate("Van");
+            Assert.Equal((true, 90.0, "Delivery van"), (van.IsDynamic, van.Orientation, van.Comment));
+            placed.StreamID = 7;
+            Assert.Equal(7, placed.StreamID);
+            var tree = (IMATrafficObjectType)placed.TrafficObjectType.Activate("Tree");
+            Assert.Equal((false, 0.0, string.Empty), (tree.IsDynamic, tree.Orientation, tree.Comment));
         }
     }
 }

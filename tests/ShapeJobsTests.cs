@@ -113,5 +113,67 @@ namespace RoadNetworkTests
                 Assert.Equal("Object is invalid.", Assert.Throws<COMException>(call).Message);
             }
         }
+
+        [Theory]
+        [InlineData(RouteDirectionTypeInternal.Direct, -1.75)]
+        [InlineData(RouteDirectionTypeInternal.Oncoming, 1.75)]
+        public void TrajectoryConnectedToRoadLanes_LandsOnTheLaneAtBothEnds(RouteDirectionTypeInternal direction, double d)
+        {
+            IMARoads roads = Host.Open().Roads;
+            IMARoad road = roads.Item(0);
+            IMARoad before = roads.Add();
+            IMARoad after = roads.Add();
+            Assert.True(((IMARoadConnnectionPoint)before.ConnectionPoints.Item(1)).MoveAndConnect(road.ConnectionPoints.Item(0)));
+            Assert.True(((IMARoadConnnectionPoint)after.ConnectionPoints.Item(0)).MoveAndConnect(road.ConnectionPoints.Item(1)));
+            var path = (IMAShapeTrajectoryObject)road.Shapes.Add("Trajectory").ActiveElement;
+            Assert.True(path.ConnectToRoadLane(ShapeReferenceTypeInternal.Start, (IMARoadConnnectionPoint)before.ConnectionPoints.Item(1), direction));
+            Assert.True(path.ConnectToRoadLane(ShapeReferenceTypeInternal.End, (IMARoadConnnectionPoint)after.ConnectionPoints.Item(0), direction));
+            Assert.Equal(d, ((IMARoadNode)path.Nodes.Item(0)).D, 6);
+            Assert.Equal(d, ((IMARoadNode)path.Nodes.Item(1)).D, 6);
+        }
+
+        [Fact]
+        public void ShapeFile_KeepsWhatTheShapeMembersSet()
+        {
+            IMARoadNetwork network = RoadsideJobsTests.OpenWithObjects("Tree.osgb");
+            string file = Path.Combine(Path.GetTempPath(), "shape-" + Guid.NewGuid().ToString("N") + ".mat");
+            T Copy<T>(IMAShapes shapes, IMAShape shape)
+            {
+                Assert.True(shape.Export(file, true));
+                return (T)shapes.Import(file).ActiveElement;
+            }
+
+            IMAShapes roadShapes = network.Roads.Item(0).Shapes;
+            IMAShape shape = roadShapes.Add("Continuous");
+            var barrier = (IMAShapeContinuousObject)shape.ActiveElement;
+            barrier.Offset = 0.5;
+            var custom = (IMAShapeGeometryCustom)barrier.Geometry.Activate("CustomGeometry");
+            custom.Width = 2.5;
+            custom.Height = 1.5;
+            custom.ColorID = 3;
+            custom.TypeID = 4;
+            ((IMARoadNode)barrier.Nodes.Item(1)).SectionType = RoadSectionTypesInternal.Arc;
+            var barrierCopy = Copy<IMAShapeContinuousObject>(roadShapes, shape);
+            var customCopy = (IMAShapeGeometryCustom)barrierCopy.Geometry.ActiveElement;
+            Assert.Equal((0.5, 2.5, 1.5, 3, 4), (barrierCopy.Offset, customCopy.Width, customCopy.Height, customCopy.ColorID, customCopy.TypeID));
+            Assert.Equal(RoadSectionTypesInternal.Arc, ((IMARoadNode)barrierCopy.Nodes.Item(1)).SectionType);
+
+            shape = roadShapes.Add("Repeating");
+            var posts = (IMAShapeRepeatingObject)shape.ActiveElement;
+            (posts.Distance, posts.Offset, posts.OffsetToOwner, posts.AngleX, posts.AngleY, posts.AngleZ) = (7, -1, 2, 10, 20, 30);
+            posts.TrafficObjectType.Activate("Tree");
+            var postsCopy = Copy<IMAShapeRepeatingObject>(roadShapes, shape);
+            Assert.Equal((7.0, -1.0, 2.0, 10.0, 20.0, 30.0), (postsCopy.Distance, postsCopy.Offset, postsCopy.OffsetToOwner, postsCopy.AngleX, postsCopy.AngleY, postsCopy.AngleZ));
+            Assert.Equal("Tree", ((IMATrafficObjectType)postsCopy.TrafficObjectType.ActiveElement).Name);
+
+            IMAShapes junctionShapes = network.Junctions.Add(3).Shapes;
+            shape = junctionShapes.Add("Trajectory");
+            IMANodes nodes = ((IMAShapeTrajectoryObject)shape.ActiveElement).Nodes;
+            ((IMAJunctionNode)nodes.Item(0)).SectionType = JunctionSectionTypesInternal.Spline;
+            var spline = (IMAJunctionNode)nodes.Item(0);
+            (spline.StartAngle, spline.EndAngle) = (15, 25);
+            var splineCopy = (IMAJunctionNode)Copy<IMAShapeTrajectoryObject>(junctionShapes, shape).Nodes.Item(0);
+            Assert.Equal((JunctionSectionTypesInternal.Spline, 15.0, 25.0), (splineCopy.SectionType, splineCopy.StartAngle, splineCopy.EndAngle));
+        }
     }
 }

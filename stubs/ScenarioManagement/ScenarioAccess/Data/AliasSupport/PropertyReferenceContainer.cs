@@ -12,17 +12,18 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.AliasSupport
         private readonly List<RoadDataPropertyReference> propertyReferences = new List<RoadDataPropertyReference>();
 
         /// <summary>
-        /// Records an alias for a public property of this object; for a name that is no such property
-        /// the reference is invalid and nothing is recorded.
+        /// Records an alias for a public property of this object; for a name that is no such property,
+        /// or an alias name already recorded, the reference is invalid and nothing is recorded.
         /// </summary>
         public IRoadDataPropertyReference CreateNewAliasVariable(string dataPropertyName, string aliasName, string description)
         {
-            if (GetType().GetProperty(dataPropertyName, BindingFlags.Public | BindingFlags.Instance) == null)
+            if (GetType().GetProperty(dataPropertyName, BindingFlags.Public | BindingFlags.Instance) == null
+                || propertyReferences.Exists(reference => reference.AliasName == aliasName))
             {
                 return new RoadDataPropertyReference(PropertyReferenceType.Invalid, dataPropertyName);
             }
 
-            RoadDataPropertyReference reference = new RoadDataPropertyReference(PropertyReferenceType.Alias, dataPropertyName);
+            RoadDataPropertyReference reference = new RoadDataPropertyReference(PropertyReferenceType.Alias, dataPropertyName, aliasName);
             propertyReferences.Add(reference);
             return reference;
         }

@@ -6,14 +6,17 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.AliasSupport
 {
     public class RoadDataPropertyReference : IRoadDataPropertyReference
     {
-        public RoadDataPropertyReference(PropertyReferenceType type, string dataPropertyName)
+        public RoadDataPropertyReference(PropertyReferenceType type, string dataPropertyName, string aliasName = null)
         {
             Type = type;
             DataPropertyName = dataPropertyName;
+            AliasName = aliasName;
         }
 
         public PropertyReferenceType Type { get; }
 
         public string DataPropertyName { get; }
+
+        public string AliasName { get; }
     }
 }

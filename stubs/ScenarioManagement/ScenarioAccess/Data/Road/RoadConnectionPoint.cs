@@ -10,7 +10,6 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         public RoadConnectionPoint(Road owner, bool isStart) : base(owner)
         {
             IsStart = isStart;
-            Orientation = isStart ? -1 : 1;
         }
 
         public Road Road
@@ -19,6 +18,16 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         }
 
         public bool IsStart { get; }
+
+        /// <summary>
+        /// A road counts offsets as D, to its left; a junction to the right of its point facing out of
+        /// it. So the sign keeps where two roads meet head to tail or a road ends at a junction, and
+        /// changes where two starts or two ends meet or a road starts at a junction.
+        /// </summary>
+        public override int Orientation
+        {
+            get { return ((CounterPart as RoadConnectionPoint)?.IsStart ?? true) == IsStart ? 1 : -1; }
+        }
 
         public override Position AbsolutePositionExtended
         {

@@ -1,7 +1,8 @@
-// Stand-in for the host's shape MAT-file export: not the MAT format, a plain text file with the shape's type, name, description and nodes that ShapeImporter reads back.
+// Stand-in for the host's shape MAT-file export: not the MAT format, a plain text file with the shape's type, name, description, its kind's settings and nodes that ShapeImporter reads back.
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 
@@ -26,11 +27,32 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             text.Append("Type ").Append(TypeName(shape.ShapeObject.Type)).Append('\n');
             text.Append("Name ").Append(OneLine(shape.Name)).Append('\n');
             text.Append("Description ").Append(OneLine(shape.Description)).Append('\n');
+            // Every setting of the kind (geometry before the sizes it brings, as declared), by name.
+            foreach (PropertyInfo property in shape.ShapeObject.GetType().GetProperties())
+            {
+                if (property.SetMethod != null && property.SetMethod.IsPublic)
+                {
+                    text.Append(property.Name).Append(' ').Append(Text(property.GetValue(shape.ShapeObject))).Append('\n');
+                }
+            }
+            if (shape.ShapeObject is RepeatingObject repeating && repeating.TrafficObjectContainer.TrafficObjectPath != null)
+            {
+                text.Append("TrafficObject ").Append(repeating.TrafficObjectContainer.TrafficObjectPath).Append('\n');
+            }
+            // Node S D (road) or X Y (junction), then its section type and a spline's two angles.
             foreach (INode node in shape.ReadOnlyNodes)
             {
-                text.Append("Node ")
-                    .Append(node.RelativePosition.X.ToString("R", CultureInfo.InvariantCulture)).Append(' ')
-                    .Append(node.RelativePosition.Y.ToString("R", CultureInfo.InvariantCulture)).Append('\n');
+                text.Append("Node ").Append(Text(node.RelativePosition.X)).Append(' ').Append(Text(node.RelativePosition.Y));
+                switch (node)
+                {
+                    case RoadNode roadNode:
+                        text.Append(' ').Append(roadNode.SectionType);
+                        break;
+                    case JunctionNodeSpline spline:
+                        text.Append(' ').Append(spline.SectionType).Append(' ').Append(Text(spline.StartAngle)).Append(' ').Append(Text(spline.Tangent));
+                        break;
+                }
+                text.Append('\n');
             }
 
             try
@@ -62,6 +84,11 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type));
             }
+        }
+
+        private static string Text(object value)
+        {
+            return OneLine(Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
         private static string OneLine(string value)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.TrafficObject.Interfaces;
@@ -39,8 +40,9 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.TrafficObject
 
         /// <summary>
         /// Lists the files below an Objects folder: each file is a traffic object named by its path
-        /// relative to the folder without extension, with the file as its geometry. A missing folder
-        /// gives a service without traffic objects.
+        /// relative to the folder without extension, with the file as its geometry. A file of plain
+        /// Name=value lines gives its Dynamic, Orientation and Description. A missing folder gives a
+        /// service without traffic objects.
         /// </summary>
         public static TrafficObjectService FromObjectsFolder(string objectsFolder)
         {
@@ -56,18 +58,50 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.TrafficObject
                     string name = Normalize(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(relative), System.IO.Path.GetFileNameWithoutExtension(relative)));
                     if (seen.Add(name))
                     {
-                        found.Add(new TrafficObject
+                        TrafficObject trafficObject = new TrafficObject
                         {
                             Name = System.IO.Path.GetFileName(name),
                             Description = string.Empty,
                             Path = ObjectsFolderName + System.IO.Path.DirectorySeparatorChar + name,
                             DAEPath = System.IO.Path.GetFullPath(file),
                             SimulationID = found.Count + 1,
-                        });
+                        };
+                        ReadSettings(trafficObject, file);
+                        found.Add(trafficObject);
                     }
                 }
             }
             return new TrafficObjectService(found);
+        }
+
+        /// <summary>
+        /// Takes Dynamic, Orientation and Description from the file's Name=value lines; other lines
+        /// and values that do not parse leave the defaults.
+        /// </summary>
+        private static void ReadSettings(TrafficObject trafficObject, string file)
+        {
+            foreach (string line in File.ReadLines(file))
+            {
+                string[] pair = line.Split('=', 2);
+                switch (pair.Length == 2 ? pair[0].Trim() : null)
+                {
+                    case "Dynamic":
+                        if (bool.TryParse(pair[1].Trim(), out bool dynamic))
+                        {
+                            trafficObject.Dynamic = dynamic;
+                        }
+                        break;
+                    case "Orientation":
+                        if (double.TryParse(pair[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double orientation))
+                        {
+                            trafficObject.Orientation = orientation;
+                        }
+                        break;
+                    case "Description":
+                        trafficObject.Description = pair[1];
+                        break;
+                }
+            }
         }
 
         public ITrafficObject GetTrafficObject(string path)

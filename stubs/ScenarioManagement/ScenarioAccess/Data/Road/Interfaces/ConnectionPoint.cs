@@ -30,7 +30,7 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
         /// </summary>
         public abstract Position AbsolutePositionExtended { get; }
 
-        public int Orientation { get; protected set; } = 1;
+        public virtual int Orientation { get; protected set; } = 1;
 
         /// <summary>
         /// Consistent while unconnected, or while the counterpart lies at the same place facing the

@@ -18,7 +18,9 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces
         Position AbsolutePositionExtended { get; }
 
         /// <summary>
-        /// +1 where the owner's direction leaves through the point, -1 where it enters.
+        /// At a junction +1 where traffic leaves through the point, -1 where it enters; at a road +1
+        /// where a lane offset on the road changes its sign as the counterpart's owner counts it, -1
+        /// where it keeps it.
         /// </summary>
         int Orientation { get; }
 
