@@ -331,6 +331,16 @@ namespace RoadNetworkTests
             Assert.Equal(JunctionSectionTypesInternal.LinearTangent, node.SectionType);
         }
 
+        [Fact]
+        public void RouteName_HeldByAnotherRoute_IsRefused()
+        {
+            IMARoutes routes = Host.Open().Routes;
+            routes.Add("North");
+            IMARoute south = routes.Add("South");
+            Assert.Equal("Name is not unique.", Assert.Throws<COMException>(() => south.Name = "North").Message);
+            Assert.Equal("South", south.Name);
+        }
+
         /// <summary>
         /// Road 1 ends at arm 1 of a three-arm junction; Road 2 leaves at arm 2 and comes back at arm 3.
         /// </summary>

@@ -113,9 +113,9 @@ namespace RoadNetworkTests
 
             IMAJunctionEnvironmentObjects junctionObjects = network.Junctions.Add(3).Objects;
             var sign = (IMAJunctionEnvironmentObject)junctionObjects.Add(4, -2);
-            sign.Position.RelativeX = 1.5;
             Assert.Equal(4, sign.Position.X);
             Assert.Equal(-2, sign.Position.Y);
+            sign.Position.RelativeX = 1.5;
             Assert.Equal(1.5, sign.Position.RelativeX);
             Assert.Equal("Tree", ((IMATrafficObjectType)sign.TrafficObjectType.Activate("Tree")).Name);
             Assert.True(junctionObjects.Remove(sign));
@@ -287,6 +287,62 @@ namespace RoadNetworkTests
             {
                 Assert.Equal("Object is invalid.", Assert.Throws<COMException>(call).Message);
             }
+        }
+
+        [Fact]
+        public void FrictionMaps_HoldOneMapPerStartPointAndType()
+        {
+            IMAFrictionSurfaces friction = Host.Open().Roads.Add().Surface.Friction;
+            var first = (IMARoadCustomFrictionMap)friction.Add(FrictionBasedSurfaceTypes.CustomFrictionMap);
+            Assert.Throws<ArgumentException>(() => friction.Add(FrictionBasedSurfaceTypes.CustomFrictionMap));
+            Assert.Equal(1, friction.Count);
+            first.ReferencePoint.S = 20;
+            Assert.True(friction.Remove(friction.Add(FrictionBasedSurfaceTypes.CustomFrictionMap)));
+            Assert.Equal(20, first.ReferencePoint.S);
+            Assert.Same(first, friction.Item(0));
+        }
+
+        [Fact]
+        public void HeightPoint_SlopeAndGradientAreOneValue()
+        {
+            IMAHeightPoint point = Host.Open().Roads.Add().HeightProfile.Insert(50, 2);
+            point.Slope = 45;
+            Assert.Equal(100, point.Gradient, 9);
+            point.Gradient = 10;
+            Assert.Equal(Math.Atan(0.1) * 180 / Math.PI, point.Slope, 9);
+        }
+
+        [Fact]
+        public void StartParameter_ZAndLateralSlopeAngle_AreTheProfilesAtTheStart()
+        {
+            IMARoad road = Host.Open().Roads.Add();
+            road.HeightProfile.Insert(0, 4.5);
+            road.HeightProfile.Insert(50, 9);
+            road.LateralSlopeProfile.Insert(0, 2);
+            Assert.Equal(4.5, road.StartParameter.Z);
+            Assert.Equal(2, road.StartParameter.LateralSlopeAngle);
+        }
+
+        [Fact]
+        public void EnvironmentObjectPositions_FollowTheRoadAndTheJunctionReferencePoint()
+        {
+            IMARoadNetwork network = Host.Open();
+            IMARoad road = network.Roads.Add();
+            road.StartParameter.X = 10;
+            road.StartParameter.TangentAngle = 90;
+            IMARoadReferencePointAdvanced onRoad = ((IMARoadEnvironmentObject)road.Objects.Add(30, 2)).Position;
+            Assert.Equal((8.0, 30.0), (Math.Round(onRoad.AbsoluteX, 9), Math.Round(onRoad.AbsoluteY, 9)));
+            onRoad.AbsoluteX = 5;
+            onRoad.AbsoluteY = 40;
+            Assert.Equal((40.0, 5.0), (Math.Round(onRoad.S, 9), Math.Round(onRoad.D, 9)));
+
+            IMAJunction junction = network.Junctions.Add(3);
+            junction.StartParameter.X = 10;
+            junction.StartParameter.AngleZ = 90;
+            IMAJunctionEnvironmentObjectReferencePoint inJunction = ((IMAJunctionEnvironmentObject)junction.Objects.Add(10, 4)).Position;
+            Assert.Equal((4.0, 0.0), (Math.Round(inJunction.RelativeX, 9), Math.Round(inJunction.RelativeY, 9)));
+            inJunction.RelativeY = 2;
+            Assert.Equal((8.0, 4.0), (Math.Round(inJunction.X, 9), Math.Round(inJunction.Y, 9)));
         }
     }
 }

@@ -103,13 +103,13 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             set { Set(ref laneMapping, value == null ? new int[0] : (int[])value.Clone()); }
         }
 
-        public double X
+        public virtual double X
         {
             get { return x; }
             set { Set(ref x, value); }
         }
 
-        public double Y
+        public virtual double Y
         {
             get { return y; }
             set { Set(ref y, value); }

@@ -9,9 +9,19 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 
         public double H { get; set; }
 
+        /// <summary>
+        /// The slope of the transition to H in percent; SlopeAngle is the same slope in degrees.
+        /// </summary>
         public double SlopeGradient { get; set; }
 
-        public double SlopeAngle { get; set; }
+        /// <summary>
+        /// The slope of the transition to H in degrees: SlopeGradient is 100 · tan(SlopeAngle).
+        /// </summary>
+        public double SlopeAngle
+        {
+            get { return Pose.ToDegrees(Math.Atan(SlopeGradient / 100.0)); }
+            set { SlopeGradient = 100.0 * Math.Tan(Pose.ToRadians(value)); }
+        }
 
         /// <summary>
         /// Length of the transition around this point; it cannot be negative, so a negative value is

@@ -1,9 +1,11 @@
 // Stand-in for the host's road data model: a collection whose items are inserted and removed by key
 // and kept ordered by key (the layer lists of maps).
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Linq;
 using torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces;
 
 namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
@@ -59,10 +61,15 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 
         /// <summary>
         /// Inserts the item after every item whose key is not greater than its own; raises
-        /// CollectionChanged (Add) with the index.
+        /// CollectionChanged (Add) with the index. A key the handler already holds is refused with
+        /// ArgumentException, and nothing changes.
         /// </summary>
         public void Insert(TKey key, TItem item)
         {
+            if (items.Any(held => IsKeyOf(held, key)))
+            {
+                throw new ArgumentException("An item is already stored under this key.", nameof(key));
+            }
             Prepare(key, item);
             TKey itemKey = KeyOf(item);
             int index = 0;

@@ -30,5 +30,28 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             get { return relativeY; }
             set { Set(ref relativeY, value); }
         }
+
+        /// <summary>
+        /// The reference point plus RelativeX/RelativeY turned by its heading; setting X or Y moves
+        /// the object there.
+        /// </summary>
+        public override double X
+        {
+            get { return Owner.ReferencePosition.ToAbsolute(new Position(RelativeX, RelativeY)).X; }
+            set { MoveTo(new Position(value, Y)); }
+        }
+
+        public override double Y
+        {
+            get { return Owner.ReferencePosition.ToAbsolute(new Position(RelativeX, RelativeY)).Y; }
+            set { MoveTo(new Position(X, value)); }
+        }
+
+        private void MoveTo(Position absolute)
+        {
+            Position relative = Owner.ReferencePosition.ToRelative(absolute);
+            RelativeX = relative.X;
+            RelativeY = relative.Y;
+        }
     }
 }

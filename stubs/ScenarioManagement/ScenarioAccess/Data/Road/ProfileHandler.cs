@@ -9,6 +9,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 {
@@ -43,6 +44,15 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         /// The profile value of a point (height, slope angle) that thinning compares.
         /// </summary>
         protected abstract double ProfileValue(T point);
+
+        /// <summary>
+        /// The profile value at the road start: that of the last point at S 0, or of the first point
+        /// where none lies there.
+        /// </summary>
+        internal double StartValue
+        {
+            get { return ProfileValue(this.LastOrDefault(point => point.S <= 0.0) ?? this[0]); }
+        }
 
         /// <summary>
         /// Removes the given points; the last point of a profile is never removed.

@@ -17,19 +17,12 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         {
             Segments = new SegmentHandler();
             Segments.Add(new Straight { Name = "Segment 1" });
-            RoadStartParameter = new RoadStartParameter(Segments.StartParameter);
+            RoadStartParameter = new RoadStartParameter(Segments.StartParameter, Heights, LateralSlopes);
             StartConnectionPoint = new RoadConnectionPoint(this, true);
             EndConnectionPoint = new RoadConnectionEndPoint(this);
             connectionPointList.Add(StartConnectionPoint);
             connectionPointList.Add(EndConnectionPoint);
             Segments.GeometryChanged += (sender, e) => OnGeometryChanged();
-            RoadStartParameter.PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == nameof(RoadStartParameter.Z))
-                {
-                    OnGeometryChanged();
-                }
-            };
             OnGeometryChanged();
         }
 

@@ -158,7 +158,7 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
                 LineInterpretation = road.LineInterpretation
             };
             tail.SetLanes(road.DirectLanes, road.OncomingLanes);
-            tail.RoadStartParameter.Z = road.RoadStartParameter.Z;
+            tail.Heights[0].H = road.RoadStartParameter.Z;
             tail.Segments.Append(moved);
             tail.Segments.RemoveAt(0);
             tail.Segments.SetStart(tailStart);

@@ -1,15 +1,17 @@
-// Stand-in for the host's road data model: where and in which direction a road starts; X, Y and Angle are those of the road's start vector.
+// Stand-in for the host's road data model: where and in which direction a road starts; X, Y and Angle are those of the road's start vector, Z and Q the values of its height and lateral slope profiles at S 0.
 namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
 {
     public partial class RoadStartParameter : Element
     {
         private readonly SplineVector startVector;
-        private double z;
-        private double q;
+        private readonly HeightHandler heights;
+        private readonly LateralSlopeHandler lateralSlopes;
 
-        public RoadStartParameter(SplineVector startVector)
+        public RoadStartParameter(SplineVector startVector, HeightHandler heights, LateralSlopeHandler lateralSlopes)
         {
             this.startVector = startVector;
+            this.heights = heights;
+            this.lateralSlopes = lateralSlopes;
             startVector.PropertyChanged += (sender, e) =>
             {
                 OnPropertyChanged(e.PropertyName == nameof(SplineVector.Tangent) ? nameof(Angle) : e.PropertyName);
@@ -29,12 +31,11 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         }
 
         /// <summary>
-        /// Height of the road's start.
+        /// Height of the road's start, from its height profile.
         /// </summary>
         public double Z
         {
-            get { return z; }
-            set { Set(ref z, value); }
+            get { return heights.StartValue; }
         }
 
         /// <summary>
@@ -47,12 +48,11 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         }
 
         /// <summary>
-        /// Lateral slope angle at the road's start.
+        /// Lateral slope angle at the road's start, from its lateral slope profile.
         /// </summary>
         public double Q
         {
-            get { return q; }
-            set { Set(ref q, value); }
+            get { return lateralSlopes.StartValue; }
         }
     }
 }

@@ -23,7 +23,8 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         public RoadNetwork Network { get; set; }
 
         /// <summary>
-        /// An empty name is not taken.
+        /// An empty name, or one another route of the same network has, is not taken; the route keeps
+        /// its old name.
         /// </summary>
         public string Name
         {
@@ -33,7 +34,7 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
             }
             set
             {
-                if (!string.IsNullOrWhiteSpace(value))
+                if (!string.IsNullOrWhiteSpace(value) && (Network == null || !Network.Routes.Any(route => route != this && route.Name == value)))
                 {
                     Set(ref name, value);
                 }
