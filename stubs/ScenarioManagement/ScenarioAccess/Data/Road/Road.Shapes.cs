@@ -17,11 +17,15 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
                 return Math.Pow(pose.X - point.X, 2) + Math.Pow(pose.Y - point.Y, 2);
             };
             double nearest = 0.0;
+            double nearestDistance = distance(nearest);
             for (double s = 1.0; s < Length + 1.0; s += 1.0)
             {
-                if (distance(Math.Min(s, Length)) < distance(nearest))
+                double candidate = Math.Min(s, Length);
+                double candidateDistance = distance(candidate);
+                if (candidateDistance < nearestDistance)
                 {
-                    nearest = Math.Min(s, Length);
+                    nearest = candidate;
+                    nearestDistance = candidateDistance;
                 }
             }
             for (int i = 0; i < 20; i++)
