@@ -202,8 +202,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             if (Map != null && Aut != null)
             {
                 ((BaseMapHandler)Maps).CollectionChanged -= new NotifyCollectionChangedEventHandler(m_Maps_CollectionChanged);
-                ((ItemHandler<MapPoint, BaseMap>)Maps).Insert(Point, Map);
-                ((BaseMapHandler)Maps).CollectionChanged += new NotifyCollectionChangedEventHandler(m_Maps_CollectionChanged);
+                try
+                {
+                    ((ItemHandler<MapPoint, BaseMap>)Maps).Insert(Point, Map);
+                }
+                finally
+                {
+                    ((BaseMapHandler)Maps).CollectionChanged += new NotifyCollectionChangedEventHandler(m_Maps_CollectionChanged);
+                }
                 // The new wrapper always goes to the end of the list, whatever position the
                 // handler gave the map.
                 BaseMapAutomationList.Add(Aut);

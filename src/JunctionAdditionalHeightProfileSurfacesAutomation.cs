@@ -310,8 +310,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 // time: Add then appends the wrapper it already built and returns that same object
                 // to the caller.
                 this.EncapsulatedObject.CollectionChanged -= Maps_CollectionChanged;
-                this.EncapsulatedObject.Insert(junctionMapPoint, map);
-                this.EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                try
+                {
+                    this.EncapsulatedObject.Insert(junctionMapPoint, map);
+                }
+                finally
+                {
+                    this.EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                }
                 // The wrapper is appended only after Insert returns, so if Insert throws, the list
                 // gains no entry for a map that never reached the collection.
                 BaseMapAutomationList.Add(automation);

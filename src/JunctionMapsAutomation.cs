@@ -295,11 +295,17 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 var junctionMapPoint = new JunctionMapPoint(typeof(FrictionMap<JunctionMapPoint>));
 
                 // The handler is detached during Insert. Otherwise the Add notification would
-                // create a second wrapper for this map alongside the one added below. If Insert
-                // throws, the handler is not reattached.
+                // create a second wrapper for this map alongside the one added below. It is
+                // reattached even if Insert throws.
                 EncapsulatedObject.CollectionChanged -= Maps_CollectionChanged;
-                EncapsulatedObject.Insert(junctionMapPoint, map);
-                EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                try
+                {
+                    EncapsulatedObject.Insert(junctionMapPoint, map);
+                }
+                finally
+                {
+                    EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                }
                 BaseMapAutomationList.Add(frictionMapAutomation);
                 return frictionMapAutomation;
             }
@@ -313,8 +319,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 var junctionMapPoint = new JunctionMapPoint(typeof(TireMap<JunctionMapPoint>));
 
                 EncapsulatedObject.CollectionChanged -= Maps_CollectionChanged;
-                EncapsulatedObject.Insert(junctionMapPoint, map);
-                EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                try
+                {
+                    EncapsulatedObject.Insert(junctionMapPoint, map);
+                }
+                finally
+                {
+                    EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                }
                 BaseMapAutomationList.Add(surfaceConditionMapAutomation);
                 return surfaceConditionMapAutomation;
             }

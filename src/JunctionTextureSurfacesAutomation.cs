@@ -165,8 +165,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             if (surface != null && surfaceAutomation != null)
             {
                 ((ItemHandler<JunctionMapPoint, Map<JunctionMapPoint>>)this.EncapsulatedObject).CollectionChanged -= this.Maps_CollectionChanged;
-                ((ItemHandler<JunctionMapPoint, Map<JunctionMapPoint>>)this.EncapsulatedObject).Insert(startPosition, surface);
-                ((ItemHandler<JunctionMapPoint, Map<JunctionMapPoint>>)this.EncapsulatedObject).CollectionChanged += this.Maps_CollectionChanged;
+                try
+                {
+                    ((ItemHandler<JunctionMapPoint, Map<JunctionMapPoint>>)this.EncapsulatedObject).Insert(startPosition, surface);
+                }
+                finally
+                {
+                    ((ItemHandler<JunctionMapPoint, Map<JunctionMapPoint>>)this.EncapsulatedObject).CollectionChanged += this.Maps_CollectionChanged;
+                }
                 // The handler's CollectionChanged is unhooked around Insert so that
                 // Maps_CollectionChanged does not add a second wrapper; this line adds the only
                 // one and returns that same instance to the caller.

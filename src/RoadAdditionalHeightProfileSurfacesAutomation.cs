@@ -346,8 +346,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 // append a wrapper; the wrapper built above is added by hand below, which keeps
                 // exactly one wrapper per map.
                 EncapsulatedObject.CollectionChanged -= new NotifyCollectionChangedEventHandler(Maps_CollectionChanged);
-                EncapsulatedObject.Insert(p, map);
-                EncapsulatedObject.CollectionChanged += new NotifyCollectionChangedEventHandler(Maps_CollectionChanged);
+                try
+                {
+                    EncapsulatedObject.Insert(p, map);
+                }
+                finally
+                {
+                    EncapsulatedObject.CollectionChanged += new NotifyCollectionChangedEventHandler(Maps_CollectionChanged);
+                }
                 // The wrapper is appended only after the insert has returned, so a throwing insert
                 // leaves the list unchanged.
                 BaseMapAutomationList.Add(newMap);

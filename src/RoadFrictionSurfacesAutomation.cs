@@ -273,8 +273,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 // The handler is unsubscribed during the insert, so Maps_CollectionChanged does
                 // not add a second wrapper for the same map. The wrapper is then added by hand.
                 EncapsulatedObject.CollectionChanged -= Maps_CollectionChanged;
-                EncapsulatedObject.Insert(startPoint, map);
-                EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                try
+                {
+                    EncapsulatedObject.Insert(startPoint, map);
+                }
+                finally
+                {
+                    EncapsulatedObject.CollectionChanged += Maps_CollectionChanged;
+                }
                 BaseMapAutomationList.Add(mapAutomation);
                 return mapAutomation;
             }

@@ -73,8 +73,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         // The handler is detached during Insert so that Maps_CollectionChanged does not add a
         // second wrapper for this map; the wrapper is added once, below.
         this.EncapsulatedObject.CollectionChanged -= new NotifyCollectionChangedEventHandler(Maps_CollectionChanged);
-        this.EncapsulatedObject.Insert(point, map);
-        this.EncapsulatedObject.CollectionChanged += new NotifyCollectionChangedEventHandler(Maps_CollectionChanged);
+        try
+        {
+          this.EncapsulatedObject.Insert(point, map);
+        }
+        finally
+        {
+          this.EncapsulatedObject.CollectionChanged += new NotifyCollectionChangedEventHandler(Maps_CollectionChanged);
+        }
         // The wrapper is added after the insert and the handler is re-attached, so the list and
         // the handler stay in step.
         this.BaseMapAutomationList.Add(mapAutomation);

@@ -320,6 +320,18 @@ namespace RoadNetworkTests
         }
 
         [Fact]
+        public void HeightMaps_RefusedAdd_ListStillFollowsItsMaps()
+        {
+            IMAAdditionalHeightProfileSurfaces surfaces = Host.Open().Roads.Add().Surface.AdditionalHeightProfile;
+            var sine = (IMASinusoidalMap)surfaces.Add(HeightBasedSurfaceTypes.SinusoidalSurface);
+            surfaces.Add(HeightBasedSurfaceTypes.CustomSurface);
+            Assert.Throws<ArgumentException>(() => surfaces.Add(HeightBasedSurfaceTypes.CustomSurface));
+            Assert.True(surfaces.Remove(sine));
+            Assert.Equal(1, surfaces.Count);
+            Assert.Equal("Object is invalid.", Assert.Throws<COMException>(() => sine.Height).Message);
+        }
+
+        [Fact]
         public void HeightPoint_SlopeAndGradientAreOneValue()
         {
             IMAHeightPoint point = Host.Open().Roads.Add().HeightProfile.Insert(50, 2);
