@@ -73,8 +73,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         // Unhook the change handler while inserting, so the handler does not build a second
         // wrapper for the new map; the wrapper built above is added to the list by hand instead.
         Maps.CollectionChanged -= m_Maps_CollectionChanged;
-        Maps.Insert(tempMapPoint, tempBaseMap);
-        Maps.CollectionChanged += m_Maps_CollectionChanged;
+        try
+        {
+          Maps.Insert(tempMapPoint, tempBaseMap);
+        }
+        finally
+        {
+          Maps.CollectionChanged += m_Maps_CollectionChanged;
+        }
         // The wrapper is added to the list only after it has been inserted, so a failing Insert
         // leaves the list and Maps in step.
         BaseMapAutomationList.Add(tempBaseMapAutomation);
