@@ -110,8 +110,8 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         private void Line_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Property names are compared exactly and are case-sensitive. The gap check matches
-            // "gapColor" and the line check matches "LineColor".
-            if (e.PropertyName == "gapColor")
+            // "GapColor" and the line check matches "LineColor".
+            if (e.PropertyName == "GapColor")
             {
                 // The old picker is invalidated before it is replaced, so script references to it
                 // stop working instead of showing a stale colour.
@@ -312,7 +312,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         public IColorPickerInternal SecondLineColor
         {
             // Like FirstLineColor, this returns whichever picker currently replaces the one from
-            // the last "gapColor" change.
+            // the last "GapColor" change.
             get { return secondLineColor; }
         }
 

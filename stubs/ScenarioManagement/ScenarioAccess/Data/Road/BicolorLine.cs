@@ -12,13 +12,10 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         {
         }
 
-        /// <summary>
-        /// The host reports a change of this property under the name "gapColor".
-        /// </summary>
         public Color GapColor
         {
             get { return gapColor; }
-            set { Set(ref gapColor, value, true, "gapColor"); }
+            set { Set(ref gapColor, value); }
         }
     }
 }
