@@ -64,7 +64,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             // The settings object handed out earlier is invalidated first, so clients holding it
             // are refused before this wrapper drops its scenery.
-            buildingType.IsValid = false;
+            if (buildingType != null) buildingType.IsValid = false;
 
             encapsulatedObject.PropertyChanged -= SceneryPropertyChanged;
             encapsulatedObject = null;
@@ -78,7 +78,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             {
                 // The old settings object is invalidated before being replaced, so a client
                 // reference to it cannot edit the wrong settlement style.
-                buildingType.IsValid = false;
+                if (buildingType != null) buildingType.IsValid = false;
 
                 if (encapsulatedObject.SettlementType == ESSettlementTypes.Metro)
                 {
