@@ -37,6 +37,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 throw new ArgumentOutOfRangeException();
             }
             ((FrictionMap<T>)this.EncapsulatedObject).Friction = Value;
+            ((FrictionMap<T>)this.EncapsulatedObject).FrictionMapTableType = FrictionMapType.ConstantFriction;
             return true;
         }
 

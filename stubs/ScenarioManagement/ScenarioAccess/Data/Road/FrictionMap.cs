@@ -28,16 +28,12 @@ namespace torneTec.ScenarioManagement.ScenarioAccess.Data.Road
         }
 
         /// <summary>
-        /// The constant friction; setting it makes the map a constant-friction map.
+        /// The constant friction; it is the active source while the map type is ConstantFriction.
         /// </summary>
         public double Friction
         {
             get { return friction; }
-            set
-            {
-                Set(ref friction, value);
-                FrictionMapTableType = FrictionMapType.ConstantFriction;
-            }
+            set { Set(ref friction, value); }
         }
 
         public FrictionMapType FrictionMapTableType { get; set; } = FrictionMapType.ConstantFriction;
