@@ -124,17 +124,17 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     points[e.OldStartingIndex] = new HeightPointAutomation((Height)e.NewItems[0]);
                     break;
                 case NotifyCollectionChangedAction.Reset:
-                    // On reset, the first wrapper is kept and put back as the only element, and
-                    // every other wrapper is invalidated. This code reads points[0] before the
-                    // loop, so it expects at least one wrapper to be present.
-                    HeightPointAutomation lastAutomation = points[0];
-                    for (int i = 1; i < points.Count; i++)
+                    // On reset, every wrapper is invalidated and the list is rebuilt from the
+                    // handler in its order, so index i in points matches element i again.
+                    foreach (HeightPointAutomation aut in points)
                     {
-                        HeightPointAutomation aut = points[i];
                         aut.IsValid = false;
                     }
                     points.Clear();
-                    points.Add(lastAutomation);
+                    foreach (Height point in encapsulatedObject)
+                    {
+                        points.Add(new HeightPointAutomation(point));
+                    }
                     break;
             }
         }
