@@ -165,14 +165,16 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                         this.connectionPoints[e.OldStartingIndex] = new JunctionConnectionPointAutomation((torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.IJunctionConnectionPointExtended)e.NewItems[0], this.owner);
                         break;
                     }
-                // After a reset the list is left empty and is not refilled from the source. Items
-                // the source still holds are not rewrapped until later Add events.
+                // After a reset the list is cleared and refilled from the source, rewrapping every
+                // item the source still holds.
                 case NotifyCollectionChangedAction.Reset:
                     {
                         foreach (JunctionConnectionPointAutomation item in this.connectionPoints)
                             item.IsValid = false;
 
                         connectionPoints.Clear();
+                        foreach (torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.IJunctionConnectionPointExtended connectionPoint in encapsulatedObject)
+                            this.connectionPoints.Add(new JunctionConnectionPointAutomation(connectionPoint, owner));
                         break;
                     }
             }
