@@ -284,10 +284,10 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 			// Add returns no link object, so the new wrapper is looked up in laneLinks. This
 			// relies on the lane raising its Add event synchronously inside the Add call above; if
 			// it did not, the loop would find nothing and throw.
-			foreach (LaneLinkAutomation laneLink in laneLinks)
+			foreach (LaneLinkAutomation laneLink in laneLinks.Reverse())
 			{
-				// Matches on the lane index alone, so if several wrappers share that index, the
-				// first one in list order is returned, not necessarily the one just added.
+				// Matches on the lane index, searching from the end, so if several wrappers share
+				// that index, the most recently appended one is returned.
 				if (laneLink.Index == LaneIndex)
 				{
 					return laneLink;

@@ -253,6 +253,21 @@ namespace RoadNetworkTests
         }
 
         [Fact]
+        public void LaneLinkAdd_ReturnsTheNewLink_WhenAnotherLinkHasTheSameLaneIndex()
+        {
+            IMARoadNetwork network = Host.Open();
+            IMARoad road = network.Roads.Item(0);
+            IMARoad next = network.Roads.Add();
+            next.Name = "Next";
+            Assert.True(((IMARoadConnnectionPoint)next.ConnectionPoints.Item(0)).MoveAndConnect(road.ConnectionPoints.Item(1)));
+            road.LaneSections.Add();
+            IMALaneLinks links = road.LaneSections.Item(0).Lanes.ItemByLaneIndex(-1).SuccessorLaneLinks;
+            links.Add(-1, null, false, AllowedManeuverType.Straight, NoManeuver, NoManeuver, NoManeuver, NoManeuver);
+            IMALaneLink toNext = links.Add(-1, (IMARoadConnnectionPoint)road.ConnectionPoints.Item(1), false, AllowedManeuverType.Straight, NoManeuver, NoManeuver, NoManeuver, NoManeuver);
+            Assert.Equal("Next", ((IMARoad)toNext.AssociatedRoadNetworkElement).Name);
+        }
+
+        [Fact]
         public void Route_RefusesElementThatCannotFollow_AndStaysOpenWhereItCannotClose()
         {
             IMARoadNetwork network = RoadJunctionRoad(out _);
