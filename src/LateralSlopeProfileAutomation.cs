@@ -112,20 +112,19 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     break;
 
                 case NotifyCollectionChangedAction.Reset:
-                    // A reset keeps only the first wrapper and invalidates all the others. This
-                    // reads index 0, so the list must be non-empty when a reset arrives.
-                    LateralSlopeAutomation keepFirst = lateralSlopeAutomationList[0];
-
-                    for ( int i = 1; i < lateralSlopeAutomationList.Count; i++ )
+                    // A reset invalidates every wrapper and rebuilds the list from the handler.
+                    for ( int i = 0; i < lateralSlopeAutomationList.Count; i++ )
                     {
                         LateralSlopeAutomation lateralSlopeAutomation = lateralSlopeAutomationList[i];
                         lateralSlopeAutomation.IsValid = false;
                     }
 
-                    // After clearing, the list holds just the kept first wrapper, so Count becomes
-                    // 1 until later Add events arrive.
+                    // After clearing, the list holds one new wrapper per handler point, in order.
                     lateralSlopeAutomationList.Clear();
-                    lateralSlopeAutomationList.Add( keepFirst );
+                    foreach ( var lateralSlope in encapsulatedObject )
+                    {
+                        lateralSlopeAutomationList.Add( new LateralSlopeAutomation( lateralSlope ) );
+                    }
                     break;
             }
         }
@@ -476,7 +475,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         public bool ImportProfile( string FilePath )
         {
             // The result of the import comes from the handler. Any point changes it makes arrive
-            // through the change events, and a reset keeps only the first wrapper.
+            // through the change events, and a reset rebuilds all wrappers.
             return encapsulatedObject.ImportMATFile( FilePath );
         }
 
