@@ -134,17 +134,38 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             {
                 LinePresetsInternal type;
 
-                // The preset is matched by enum member name, not by numeric value. A LineType with
-                // no member of the same name in LinePresetsInternal falls back to
-                // SingleBrokenDouble.
+                // The preset is the inverse of the mapping used by the setter. Any other LineType
+                // is matched by enum member name, and without a member of the same name in
+                // LinePresetsInternal it falls back to SingleBrokenDouble.
+                switch (encapsulatedObject.LineType)
+                {
+                    case LineTypes.Solid:
+                        return LinePresetsInternal.LinePresetsInternalSingleSolid;
+                    case LineTypes.DoubleSolid:
+                        return LinePresetsInternal.LinePresetsInternalSingleSolidDouble;
+                    case LineTypes.SolidDouble:
+                        return LinePresetsInternal.LinePresetsInternalSingleSolidDoubled;
+                    case LineTypes.SolidBroken:
+                        return LinePresetsInternal.LinePresetsInternalSingleSolidBroken;
+                    case LineTypes.BrokenSolid:
+                        return LinePresetsInternal.LinePresetsInternalSingleBroken;
+                    case LineTypes.BrokenSolidDouble:
+                        return LinePresetsInternal.LinePresetsInternalSingleBrokenDouble;
+                    case LineTypes.Dashed:
+                        return LinePresetsInternal.LinePresetsInternalSingleDashed;
+                    case LineTypes.DoubleDashed:
+                        return LinePresetsInternal.LinePresetsInternalSingleDashedDouble;
+                    case LineTypes.Plain:
+                        return LinePresetsInternal.LinePresetsInternalPlain;
+                }
+
                 if (Enum.TryParse<LinePresetsInternal>(encapsulatedObject.LineType.ToString(),
                                                         out type))
                 {
                     return type;
                 }
 
-                // This fallback is also the name-mismatch case for LineTypes.BrokenSolidDouble, so
-                // reading that type never round-trips through TryParse.
+                // Only a line type the switch above does not map reaches this fallback.
                 return LinePresetsInternal.LinePresetsInternalSingleBrokenDouble;
             }
             set
