@@ -535,10 +535,10 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                                 // A one-dimensional object array needs every element to be a boxed
                                 // int; an unboxing cast of a boxed double or string throws
                                 // InvalidCastException, which is reported as ArgumentException. An
-                                // array whose element type is not object, such as int[], fails the
-                                // cast to object[] with InvalidCastException as well and gets the
-                                // same message.
-                                v = ((object[])value).Select(d => (int)d).ToArray();
+                                // int[] is taken as it is; any other array whose element type is
+                                // not object fails the cast to object[] with InvalidCastException
+                                // as well and gets the same message.
+                                v = (value as int[]) ?? ((object[])value).Select(d => (int)d).ToArray();
                             }
                             catch (InvalidCastException)
                             {

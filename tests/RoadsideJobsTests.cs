@@ -102,6 +102,8 @@ namespace RoadNetworkTests
             var beside = (IMARoadEnvironmentObject)objects.AddNextToRoad(30, 1.0, EnvironmentObjectSideInternal.Right);
             Assert.Equal(-4.5, beside.Position.D, 6);
             Assert.Equal(2, objects.Count);
+            placed.LaneMapping = new[] { -1, 1 };
+            Assert.Equal(new object[] { -1, 1 }, (object[])placed.LaneMapping);
 
             IMATrafficObjectTypes available = placed.TrafficObjectType.AvailableElements;
             Assert.Equal(2, available.Count);
