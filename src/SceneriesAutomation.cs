@@ -374,14 +374,25 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
           break;
 
         case NotifyCollectionChangedAction.Reset:
-          // Every wrapper is invalidated before clearing so none can be used after the reset. No
-          // wrappers are rebuilt here.
+          // Every wrapper is invalidated before clearing so none can be used after the reset. The
+          // wrappers are then rebuilt from the sections the handler holds now.
           foreach (ActiveSceneryAutomation active in this.sceneries)
           {
             active.IsValid = false;
           }
 
           this.sceneries.Clear();
+
+          foreach (EnvironmentSection section in this.encapsulatedObject)
+          {
+            if (section.Next == null)
+            {
+              continue;
+            }
+
+            this.sceneries.Add(new ActiveSceneryAutomation(section, this.encapsulatedObject));
+          }
+
           break;
       }
     }
