@@ -137,6 +137,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             }
             else
             {
+                this.EncapsulatedObject.PropertyChanged -= ShapePropertyChanged;
                 throw new Exception("Not compatible shape type.");
             }
         }
