@@ -143,12 +143,15 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 
         /// <summary>
         /// Child wrappers are invalidated first so scripts holding them also stop working; position
-        /// is null for shapes that are neither road nor junction, and then this throws.
+        /// is null for shapes that are neither road nor junction, and then it is skipped.
         /// </summary>
         protected override void DisableElement()
         {
             nodes.IsValid = false;
-            position.IsValid = false;
+            if (position != null)
+            {
+                position.IsValid = false;
+            }
             EncapsulatedObject = null;
             base.DisableElement();
         }
