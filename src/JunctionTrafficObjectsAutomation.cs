@@ -69,52 +69,52 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             {
                 case NotifyCollectionChangedAction.Add:
 
-                    foreach (JunctionObject roeO in e.NewItems)
+                    foreach (JunctionObject junctionObject in e.NewItems)
                     {
-                        junctionEnvironmentObjectList.Add(new JunctionEnvironmentObjectAutomation(roeO));
+                        junctionEnvironmentObjectList.Add(new JunctionEnvironmentObjectAutomation(junctionObject));
                     }
                     break;
                 case NotifyCollectionChangedAction.Replace:
 
                     // Only the first old and new item are handled; a multi-item Replace would
                     // leave the others out of step.
-                    JunctionObject newROEO = (JunctionObject)e.NewItems[0];
-                    JunctionObject oRRO = (JunctionObject)e.OldItems[0];
-                    foreach (var rROEO in junctionEnvironmentObjectList)
+                    JunctionObject newObject = (JunctionObject)e.NewItems[0];
+                    JunctionObject oldObject = (JunctionObject)e.OldItems[0];
+                    foreach (var objectAutomation in junctionEnvironmentObjectList)
                     {
                         // Wrappers are matched by both Name and ID. The loop breaks right after
                         // Remove, which is what keeps the list enumeration from failing on
                         // modification.
-                        if (rROEO.Name.Equals(oRRO.Name))
+                        if (objectAutomation.Name.Equals(oldObject.Name))
                         {
-                            if (rROEO.ObjectID.Equals(oRRO.ID))
+                            if (objectAutomation.ObjectID.Equals(oldObject.ID))
                             {
-                                junctionEnvironmentObjectList.Remove(rROEO);
+                                junctionEnvironmentObjectList.Remove(objectAutomation);
                                 // The replaced wrapper is invalidated so a script still holding it
                                 // cannot edit the object that left the model.
-                                rROEO.IsValid = false;
+                                objectAutomation.IsValid = false;
                                 break;
                             }
                         }
                     }
                     // The new wrapper is added even when no old wrapper matched, so a mismatch can
                     // leave a stale entry alongside it.
-                    junctionEnvironmentObjectList.Add(new JunctionEnvironmentObjectAutomation(newROEO));
+                    junctionEnvironmentObjectList.Add(new JunctionEnvironmentObjectAutomation(newObject));
                     break;
                 case NotifyCollectionChangedAction.Remove:
 
                     // Each removed model object drops and invalidates at most one wrapper; the
                     // inner break is required because the list is modified during enumeration.
-                    foreach (JunctionObject roeO in e.OldItems)
+                    foreach (JunctionObject junctionObject in e.OldItems)
                     {
-                        foreach (JunctionEnvironmentObjectAutomation rROEO in junctionEnvironmentObjectList)
+                        foreach (JunctionEnvironmentObjectAutomation objectAutomation in junctionEnvironmentObjectList)
                         {
-                            if (rROEO.Name.Equals(roeO.Name))
+                            if (objectAutomation.Name.Equals(junctionObject.Name))
                             {
-                                if (rROEO.ObjectID.Equals(roeO.ID))
+                                if (objectAutomation.ObjectID.Equals(junctionObject.ID))
                                 {
-                                    junctionEnvironmentObjectList.Remove(rROEO);
-                                    rROEO.IsValid = false;
+                                    junctionEnvironmentObjectList.Remove(objectAutomation);
+                                    objectAutomation.IsValid = false;
                                     break;
                                 }
                             }
@@ -125,9 +125,9 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 
                     // Reset carries no item lists, so every wrapper is invalidated and the list
                     // emptied; it is not rebuilt from the model here.
-                    foreach (JunctionEnvironmentObjectAutomation rROEO in junctionEnvironmentObjectList)
+                    foreach (JunctionEnvironmentObjectAutomation objectAutomation in junctionEnvironmentObjectList)
                     {
-                        rROEO.IsValid = false;
+                        objectAutomation.IsValid = false;
                     }
                     junctionEnvironmentObjectList.Clear();
                     break;
@@ -156,9 +156,9 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 newEnvironmentObject.X = X;
                 newEnvironmentObject.Y = Y;
 
-                JunctionEnvironmentObjectAutomation newROE = new JunctionEnvironmentObjectAutomation(newEnvironmentObject);
-                junctionEnvironmentObjectList.Add(newROE);
-                return newROE;
+                JunctionEnvironmentObjectAutomation newAutomation = new JunctionEnvironmentObjectAutomation(newEnvironmentObject);
+                junctionEnvironmentObjectList.Add(newAutomation);
+                return newAutomation;
             }
             // Null goes back to the script when the model refuses the new object; nothing is added
             // to the list then.

@@ -59,10 +59,9 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             this.list = new List<RoadEnvironmentObjectAutomation>();
             // Builds one wrapper per object already on the road; every entry is expected to be a
             // RoadObject, otherwise the cast throws.
-            foreach (torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.IEnvironmentObject obj2 in this.encapsulatedObject.ReadOnlyObjectList)
+            foreach (torneTec.ScenarioManagement.ScenarioAccess.Data.Road.Interfaces.IEnvironmentObject environmentObject in this.encapsulatedObject.ReadOnlyObjectList)
             {
-                EnvironmentObject source = (EnvironmentObject)obj2;
-                this.list.Add(new RoadEnvironmentObjectAutomation((RoadObject)source));
+                this.list.Add(new RoadEnvironmentObjectAutomation((RoadObject)environmentObject));
             }
         }
 
@@ -71,24 +70,24 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
-                    foreach (RoadObject obj2 in e.NewItems)
+                    foreach (RoadObject newObject in e.NewItems)
                     {
-                        this.list.Add(new RoadEnvironmentObjectAutomation(obj2));
+                        this.list.Add(new RoadEnvironmentObjectAutomation(newObject));
                     }
                     break;
 
                 case NotifyCollectionChangedAction.Remove:
-                    foreach (RoadObject obj3 in e.OldItems)
+                    foreach (RoadObject oldObject in e.OldItems)
                     {
-                        foreach (RoadEnvironmentObjectAutomation obj4 in this.list)
+                        foreach (RoadEnvironmentObjectAutomation objectAutomation in this.list)
                         {
                             // Wrappers are matched by both Name and ObjectID; only the first match
                             // is removed, and the inner loop breaks right after List.Remove
                             // because changing the list invalidates its enumerator.
-                            if (obj4.Name.Equals(obj3.Name) && obj4.ObjectID.Equals(obj3.ID))
+                            if (objectAutomation.Name.Equals(oldObject.Name) && objectAutomation.ObjectID.Equals(oldObject.ID))
                             {
-                                this.list.Remove(obj4);
-                                obj4.IsValid = false;
+                                this.list.Remove(objectAutomation);
+                                objectAutomation.IsValid = false;
                                 break;
                             }
                         }
@@ -97,22 +96,22 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 
                 case NotifyCollectionChangedAction.Replace:
                     {
-                        RoadObject roadObject = (RoadObject)e.NewItems[0];
-                        RoadObject roadObject2 = (RoadObject)e.OldItems[0];
+                        RoadObject newObject = (RoadObject)e.NewItems[0];
+                        RoadObject oldObject = (RoadObject)e.OldItems[0];
                         foreach (RoadEnvironmentObjectAutomation roadEnvironmentObjectAutomation in this.list)
                         {
                             // Same Name and ObjectID match as for Remove; the old wrapper is
                             // invalidated before a new one is built for the replacing object, so
                             // the new wrapper ends up at the end of the list rather than at the
                             // old position.
-                            if (roadEnvironmentObjectAutomation.Name.Equals(roadObject2.Name) && roadEnvironmentObjectAutomation.ObjectID.Equals(roadObject2.ID))
+                            if (roadEnvironmentObjectAutomation.Name.Equals(oldObject.Name) && roadEnvironmentObjectAutomation.ObjectID.Equals(oldObject.ID))
                             {
                                 this.list.Remove(roadEnvironmentObjectAutomation);
                                 roadEnvironmentObjectAutomation.IsValid = false;
                                 break;
                             }
                         }
-                        this.list.Add(new RoadEnvironmentObjectAutomation(roadObject));
+                        this.list.Add(new RoadEnvironmentObjectAutomation(newObject));
                         break;
                     }
 
@@ -120,8 +119,8 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     // Every wrapper handed out so far is marked invalid before clearing, so
                     // scripts still holding one see it as stale instead of touching a removed
                     // object.
-                    foreach (RoadEnvironmentObjectAutomation roadEnvironmentObjectAutomation2 in this.list)
-                        roadEnvironmentObjectAutomation2.IsValid = false;
+                    foreach (RoadEnvironmentObjectAutomation roadEnvironmentObjectAutomation in this.list)
+                        roadEnvironmentObjectAutomation.IsValid = false;
                     this.list.Clear();
                     break;
 
@@ -139,7 +138,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         public object Add(double S, double D)
         {
             (this.encapsulatedObject.ReadOnlyObjectList as ReadOnlyObservableCollectionWithPublicEvents<IEnvironmentObject>).CollectionChangedEvent -= this.ObjectList_CollectionChangedEvent;
-            RoadObject roadObject = (RoadObject)this.encapsulatedObject.AddEnvironmentObject(new RoadObject((RoadNetworkElement)this.encapsulatedObject));
+            RoadObject roadObject = (RoadObject)this.encapsulatedObject.AddEnvironmentObject(new RoadObject(this.encapsulatedObject));
             (this.encapsulatedObject.ReadOnlyObjectList as ReadOnlyObservableCollectionWithPublicEvents<IEnvironmentObject>).CollectionChangedEvent += this.ObjectList_CollectionChangedEvent;
             if (null != roadObject)
             {
@@ -159,7 +158,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             // once, below, rather than also by the Add branch of
             // ObjectList_CollectionChangedEvent; reattaching before the null check keeps the
             // subscription even when no object was created.
-            RoadObject roadObject = (RoadObject)this.encapsulatedObject.AddEnvironmentObject(new RoadObject((RoadNetworkElement)this.encapsulatedObject));
+            RoadObject roadObject = (RoadObject)this.encapsulatedObject.AddEnvironmentObject(new RoadObject(this.encapsulatedObject));
             (this.encapsulatedObject.ReadOnlyObjectList as ReadOnlyObservableCollectionWithPublicEvents<IEnvironmentObject>).CollectionChangedEvent += this.ObjectList_CollectionChangedEvent;
             if (null != roadObject)
             {
