@@ -189,14 +189,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 				{
 					// IndexOf on the FirstOrDefault result gives -1 when no wrapper encapsulates
 					// oldItem, because the lookup yields null; such removals are skipped.
-					int num = laneLinks.IndexOf(laneLinks.FirstOrDefault((LaneLinkAutomation item) => item.EncapsulatedObject == oldItem));
-					if (num >= 0)
+					int index = laneLinks.IndexOf(laneLinks.FirstOrDefault((LaneLinkAutomation item) => item.EncapsulatedObject == oldItem));
+					if (index >= 0)
 					{
 						// The wrapper is invalidated before it leaves the list, so a script still
 						// holding it gets "Object is invalid." instead of working on a removed
 						// link.
-						laneLinks[num].IsValid = false;
-						laneLinks.RemoveAt(num);
+						laneLinks[index].IsValid = false;
+						laneLinks.RemoveAt(index);
 					}
 				}
 				break;
@@ -274,10 +274,10 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 			}
 			RoadConnectionPointAutomation roadConnectionPointAutomation = ConnectionPoint as RoadConnectionPointAutomation;
 			// A null or foreign connection point is passed to the lane as null.
-			bool flag = ((!predecessor) ? lane.AddSuccessorLaneLink(LaneIndex, Bidirectional, roadConnectionPointAutomation?.encapsulatedObject, AllowedManeuverType) : lane.AddPredecessorLaneLink(LaneIndex, Bidirectional, roadConnectionPointAutomation?.encapsulatedObject, AllowedManeuverType));
+			bool added = ((!predecessor) ? lane.AddSuccessorLaneLink(LaneIndex, Bidirectional, roadConnectionPointAutomation?.encapsulatedObject, AllowedManeuverType) : lane.AddPredecessorLaneLink(LaneIndex, Bidirectional, roadConnectionPointAutomation?.encapsulatedObject, AllowedManeuverType));
 			// The lane reports refusal with false, and that is surfaced as
 			// ArgumentOutOfRangeException rather than as a null link.
-			if (!flag)
+			if (!added)
 			{
 				throw new ArgumentOutOfRangeException();
 			}

@@ -61,10 +61,10 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             routeElementPath.Path = null;
             list.Add(new RouteElementPathAutomation(routeElementPath));
 
-            for (int num = 0; num < encapsulatedObject.ReadOnlyTrajectories.Count; num++)
+            for (int i = 0; i < encapsulatedObject.ReadOnlyTrajectories.Count; i++)
             {
                 routeElementPath = new RouteSection(encapsulatedObject.StartConnectionPoint, encapsulatedObject.EndConnectionPoint);
-                routeElementPath.Path = (ICheckedTrajectory)(routeElementPath.ReadOnlyTrajectories[num] as CheckedTrajectory);
+                routeElementPath.Path = (ICheckedTrajectory)(routeElementPath.ReadOnlyTrajectories[i] as CheckedTrajectory);
                 list.Add(new RouteElementPathAutomation(routeElementPath));
             }
         }

@@ -138,24 +138,24 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
             if (Variable is int)
             {
                 // Indexing is 0 based; negative values and values at or above Count are rejected.
-                int num = (int)Variable;
-                if (num < 0 || num >= list.Count)
+                int index = (int)Variable;
+                if (index < 0 || index >= list.Count)
                 {
                     throw new ArgumentOutOfRangeException();
                 }
-                return list[num];
+                return list[index];
 
             }
             // Script hosts often pass numbers as double. The cast truncates, so 1.9 selects index
             // 1.
             if (Variable is double)
             {
-                int num2 = (int)(double)Variable;
-                if (num2 < 0 || num2 >= list.Count)
+                int index = (int)(double)Variable;
+                if (index < 0 || index >= list.Count)
                 {
                     throw new ArgumentOutOfRangeException();
                 }
-                return list[num2];
+                return list[index];
             }
             string text = Variable as string;
             if (text != null)
@@ -199,11 +199,11 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                         {
                             // Matches on the wrapped section. If nothing matches, FirstOrDefault
                             // gives null, IndexOf returns -1 and the item is skipped.
-                            int num = list.IndexOf(list.FirstOrDefault((RouteElementAutomation item) => item.EncapsulatedObject.Equals(oldItem)));
-                            if (num >= 0)
+                            int index = list.IndexOf(list.FirstOrDefault((RouteElementAutomation item) => item.EncapsulatedObject.Equals(oldItem)));
+                            if (index >= 0)
                             {
-                                list[num].IsValid = false;
-                                list.RemoveAt(num);
+                                list[index].IsValid = false;
+                                list.RemoveAt(index);
                             }
                         }
                         break;

@@ -226,23 +226,23 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         {
             if (Variable is int)
             {
-                int num = (int)Variable;
-                if (num < 0 || num >= routes.Count)
+                int index = (int)Variable;
+                if (index < 0 || index >= routes.Count)
                 {
                     throw new ArgumentOutOfRangeException();
                 }
-                return routes[num];
+                return routes[index];
             }
             if (Variable is double)
             {
                 // Numbers from scripts may arrive as double. They are truncated, so 2.7 selects
                 // index 2.
-                int num2 = (int)(double)Variable;
-                if (num2 < 0 || num2 >= routes.Count)
+                int index = (int)(double)Variable;
+                if (index < 0 || index >= routes.Count)
                 {
                     throw new ArgumentOutOfRangeException();
                 }
-                return routes[num2];
+                return routes[index];
             }
             if (Variable is string)
             {
