@@ -193,18 +193,18 @@ public class LanesAutomation :
       case NotifyCollectionChangedAction.Add:
         foreach (Lane newLane in e.NewItems)
         {
-          int index1 = 0;
+          int index = 0;
           // Finds the position of the new lane by scanning the handler, which already contains it,
           // and inserts the wrapper at that position. If no lane index matches, no wrapper is
           // added.
-          foreach (Lane eachLane1 in this.encapsulatedObject)
+          foreach (Lane eachLane in this.encapsulatedObject)
           {
-            if (eachLane1.LaneIndex == newLane.LaneIndex)
+            if (eachLane.LaneIndex == newLane.LaneIndex)
             {
-              this.lanes.Insert(index1, new LaneAutomation(newLane));
+              this.lanes.Insert(index, new LaneAutomation(newLane));
               break;
             }
-            index1++;
+            index++;
           }
         }
         break;
@@ -212,18 +212,18 @@ public class LanesAutomation :
       case NotifyCollectionChangedAction.Remove:
         foreach (Lane removedLane in e.OldItems)
         {
-          int index2 = 0;
+          int index = 0;
           foreach (LaneAutomation removeAutomationLane in this.lanes)
           {
             if (removeAutomationLane.LaneIndex == removedLane.LaneIndex)
             {
               break;
             }
-            index2++;
+            index++;
           }
-          // If no wrapper matches, index2 equals lanes.Count and the indexer throws.
-          this.lanes[index2].IsValid = false;
-          this.lanes.RemoveAt(index2);
+          // If no wrapper matches, index equals lanes.Count and the indexer throws.
+          this.lanes[index].IsValid = false;
+          this.lanes.RemoveAt(index);
         }
         break;
 
