@@ -170,11 +170,10 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
     {
       switch (this.encapsulatedObject)
       {
-        case EnvironmentObject _:
-          EnvironmentObject environmentObject1 = (EnvironmentObject) this.encapsulatedObject;
+        case EnvironmentObject environmentObject:
           // The current path is kept so it can be restored if the new name does not resolve.
-          string trafficObjectPath = environmentObject1.TrafficObjectPath;
-          string[] strArray = new string[3]
+          string trafficObjectPath = environmentObject.TrafficObjectPath;
+          string[] pathParts = new string[3]
           {
             "Objects",
             Path.DirectorySeparatorChar.ToString(),
@@ -182,39 +181,39 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
           };
           // Setting the path is what resolves TrafficObject. A null result means no type of that
           // name exists.
-          environmentObject1.TrafficObjectPath = string.Concat(strArray);
-          if (environmentObject1.TrafficObject == null)
+          environmentObject.TrafficObjectPath = string.Concat(pathParts);
+          if (environmentObject.TrafficObject == null)
           {
             // The previous path is restored before throwing, so a rejected name leaves the element
             // as it was.
-            environmentObject1.TrafficObjectPath = trafficObjectPath;
+            environmentObject.TrafficObjectPath = trafficObjectPath;
             throw new ArgumentException("Argument is not valid.");
           }
           // Only environment objects reset their Z value after a type change.
-          environmentObject1.ResetZValue();
+          environmentObject.ResetZValue();
           // The returned wrapper is the one stored as the active element.
-          this.trafficObjectTypeAutomation = new TrafficObjectTypeAutomation(environmentObject1.TrafficObject);
+          this.trafficObjectTypeAutomation = new TrafficObjectTypeAutomation(environmentObject.TrafficObject);
           break;
         default:
-          TrafficObjectContainer trafficObjectContainer1 = (TrafficObjectContainer) this.encapsulatedObject;
-          string trafficObjectPath1 = trafficObjectContainer1.TrafficObjectPath;
-          string[] strArray1 = new string[3]
+          TrafficObjectContainer trafficObjectContainer = (TrafficObjectContainer) this.encapsulatedObject;
+          string previousContainerPath = trafficObjectContainer.TrafficObjectPath;
+          string[] containerPathParts = new string[3]
           {
             "Objects",
             Path.DirectorySeparatorChar.ToString(),
             Value
           };
-          trafficObjectContainer1.TrafficObjectPath = string.Concat(strArray1);
-          if (trafficObjectContainer1.TrafficObject == null)
+          trafficObjectContainer.TrafficObjectPath = string.Concat(containerPathParts);
+          if (trafficObjectContainer.TrafficObject == null)
           {
             // As above, the old path is restored before the name is rejected.
-            trafficObjectContainer1.TrafficObjectPath = trafficObjectPath1;
+            trafficObjectContainer.TrafficObjectPath = previousContainerPath;
             throw new ArgumentException("Argument is not valid.");
           }
-          this.trafficObjectTypeAutomation = new TrafficObjectTypeAutomation(trafficObjectContainer1.TrafficObject);
+          this.trafficObjectTypeAutomation = new TrafficObjectTypeAutomation(trafficObjectContainer.TrafficObject);
           break;
       }
-      return (object) this.trafficObjectTypeAutomation;
+      return this.trafficObjectTypeAutomation;
     }
 
     /// <summary>
