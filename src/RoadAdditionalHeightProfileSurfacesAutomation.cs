@@ -243,19 +243,19 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                 case NotifyCollectionChangedAction.Remove:
                     foreach (Map<RoadMapPoint> singleMap in e.OldItems)
                     {
-                        foreach (BaseMapAutomation<RoadMapPoint> mapAutomtion in BaseMapAutomationList)
+                        foreach (BaseMapAutomation<RoadMapPoint> mapAutomation in BaseMapAutomationList)
                         {
                             // A wrapper is matched to its map by start point and map type rather
                             // than by reference, so two maps of the same type sharing a start
                             // point cannot be told apart and the first match is taken.
-                            if (mapAutomtion.EncapsulatedObject.StartPoint.CompareTo(singleMap.StartPoint) == 0 && mapAutomtion.EncapsulatedObject.Type == singleMap.Type)
+                            if (mapAutomation.EncapsulatedObject.StartPoint.CompareTo(singleMap.StartPoint) == 0 && mapAutomation.EncapsulatedObject.Type == singleMap.Type)
                             {
                                 // Removing from the list while enumerating it is followed at once
                                 // by break, so the enumerator is never advanced after the change.
-                                BaseMapAutomationList.Remove(mapAutomtion);
+                                BaseMapAutomationList.Remove(mapAutomation);
                                 // Marking the wrapper invalid makes every later scripting call
                                 // through it throw, because the members check IsValid.
-                                mapAutomtion.IsValid = false;
+                                mapAutomation.IsValid = false;
                                 break;
                             }
                         }
@@ -266,12 +266,12 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     // items updates just the first pair.
                     Map<RoadMapPoint> newMap = (Map<RoadMapPoint>)e.NewItems[0];
                     Map<RoadMapPoint> oldMap = (Map<RoadMapPoint>)e.OldItems[0];
-                    foreach (BaseMapAutomation<RoadMapPoint> mapAutomtion in BaseMapAutomationList)
+                    foreach (BaseMapAutomation<RoadMapPoint> mapAutomation in BaseMapAutomationList)
                     {
-                        if (mapAutomtion.EncapsulatedObject.StartPoint.CompareTo(oldMap.StartPoint) == 0 && mapAutomtion.EncapsulatedObject.Type == oldMap.Type)
+                        if (mapAutomation.EncapsulatedObject.StartPoint.CompareTo(oldMap.StartPoint) == 0 && mapAutomation.EncapsulatedObject.Type == oldMap.Type)
                         {
-                            BaseMapAutomationList.Remove(mapAutomtion);
-                            mapAutomtion.IsValid = false;
+                            BaseMapAutomationList.Remove(mapAutomation);
+                            mapAutomation.IsValid = false;
                             break;
                         }
                     }
@@ -293,11 +293,11 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                     }
                     break;
                 case NotifyCollectionChangedAction.Reset:
-                    foreach (BaseMapAutomation<RoadMapPoint> mapAutomtion in BaseMapAutomationList)
+                    foreach (BaseMapAutomation<RoadMapPoint> mapAutomation in BaseMapAutomationList)
                     {
                         // Every wrapper is invalidated before the list is cleared, so scripts
                         // still holding one get an error instead of working on a map that is gone.
-                        mapAutomtion.IsValid = false;
+                        mapAutomation.IsValid = false;
                     }
                     BaseMapAutomationList.Clear();
                     break;
