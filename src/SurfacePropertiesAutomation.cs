@@ -75,11 +75,8 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
 			}
 			set
 			{
-				TireParameterTypesInternal tireParameterTypesInternal = value;
-				// Accepts Dry or values 5 through 8. Subtracting 5 and comparing as unsigned folds
-				// both bounds into one test: 4 wraps to a huge number and 9 gives 4, so both are
-				// rejected.
-				if (tireParameterTypesInternal == TireParameterTypesInternal.Dry || (uint)(tireParameterTypesInternal - 5) <= 3u)
+				// Accepts Dry or Winter through Normal.
+				if (value == TireParameterTypesInternal.Dry || (value >= TireParameterTypesInternal.Winter && value <= TireParameterTypesInternal.Normal))
 				{
 					// Stored through a plain cast, which relies on both enums sharing the same
 					// numeric values.
