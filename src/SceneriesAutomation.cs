@@ -87,8 +87,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
           // or its namespace breaks cross-thread calls at run time. The call re-enters this getter
           // on the STA thread, where InvokeRequired is false.
           STACallWrapper<int> stacw = (STACallWrapper<int>)Delegate.CreateDelegate(typeof(STACallWrapper<int>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMASceneries.get_Count");
-          int mi = this.m_STAInvoker.Call(stacw);
-          return mi;
+          return this.m_STAInvoker.Call(stacw);
         }
         else
         {
@@ -119,8 +118,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
       if (this.m_STAInvoker.InvokeRequired)
       {
         STACallWrapper<IMAScenery, object> stacw = (STACallWrapper<IMAScenery, object>)Delegate.CreateDelegate(typeof(STACallWrapper<IMAScenery, object>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMASceneries.Add");
-        IMAScenery mi = this.m_STAInvoker.Call(stacw, Type);
-        return mi;
+        return this.m_STAInvoker.Call(stacw, Type);
       }
       else
       {
@@ -147,8 +145,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
       if (this.m_STAInvoker.InvokeRequired)
       {
         STACallWrapper<IEnumerator> stacw = (STACallWrapper<IEnumerator>)Delegate.CreateDelegate(typeof(STACallWrapper<IEnumerator>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMASceneries.GetEnumerator");
-        IEnumerator mi = this.m_STAInvoker.Call(stacw);
-        return mi;
+        return this.m_STAInvoker.Call(stacw);
       }
       else
       {
@@ -183,8 +180,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
       if (this.m_STAInvoker.InvokeRequired)
       {
         STACallWrapper<IMAScenery, int, object> stacw = (STACallWrapper<IMAScenery, int, object>)Delegate.CreateDelegate(typeof(STACallWrapper<IMAScenery, int, object>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMASceneries.InsertAfter");
-        IMAScenery mi = this.m_STAInvoker.Call(stacw, Index, Type);
-        return mi;
+        return this.m_STAInvoker.Call(stacw, Index, Type);
       }
       else
       {
@@ -215,8 +211,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
       if (this.m_STAInvoker.InvokeRequired)
       {
         STACallWrapper<IMAScenery, int> stacw = (STACallWrapper<IMAScenery, int>)Delegate.CreateDelegate(typeof(STACallWrapper<IMAScenery, int>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMASceneries.Item");
-        IMAScenery mi = this.m_STAInvoker.Call(stacw, Index);
-        return mi;
+        return this.m_STAInvoker.Call(stacw, Index);
       }
       else
       {
@@ -246,8 +241,7 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
       if (this.m_STAInvoker.InvokeRequired)
       {
         STACallWrapper<bool, object> stacw = (STACallWrapper<bool, object>)Delegate.CreateDelegate(typeof(STACallWrapper<bool, object>), this, "torneTec.ModelDesk.RoadGenerator.Automation.IMASceneries.Remove");
-        bool mi = this.m_STAInvoker.Call(stacw, Value);
-        return mi;
+        return this.m_STAInvoker.Call(stacw, Value);
       }
       else
       {
