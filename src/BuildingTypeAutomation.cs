@@ -101,9 +101,9 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
         /// </summary>
         private object ActivateString(string type)
         {
-            if (Enum.TryParse<BuildingTypesInternal>(type, true, out var type2))
+            if (Enum.TryParse<BuildingTypesInternal>(type, true, out var requestedType))
             {
-                if (type2 == BuildingTypesInternal.Metro)
+                if (requestedType == BuildingTypesInternal.Metro)
                 {
                     if (encapsulatedObject.SettlementType != ESSettlementTypes.Metro)
                     {
@@ -114,14 +114,14 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                         encapsulatedObject.SettlementType = ESSettlementTypes.Metro;
                     }
                 }
-                else if (type2 == BuildingTypesInternal.Urban)
+                else if (requestedType == BuildingTypesInternal.Urban)
                 {
                     if (encapsulatedObject.SettlementType != ESSettlementTypes.Urban)
                     {
                         encapsulatedObject.SettlementType = ESSettlementTypes.Urban;
                     }
                 }
-                else if (type2 == BuildingTypesInternal.Rural)
+                else if (requestedType == BuildingTypesInternal.Rural)
                 {
                     if (encapsulatedObject.SettlementType != ESSettlementTypes.Rural)
                     {
