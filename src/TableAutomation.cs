@@ -104,10 +104,10 @@ namespace torneTec.ModelDesk.RoadGenerator.RoadGeneratorAutomation
                         // okay, last check then
                         try
                         {
-                            // Fallback for one-dimensional object arrays: each element must be a
-                            // boxed double, so a boxed int throws InvalidCastException, which
-                            // becomes an ArgumentException.
-                            target = ((object[])source).Select(d => (double)d).ToArray();
+                            // Fallback for one-dimensional arrays: a double[] is taken as it is;
+                            // in an object array each element must be a boxed double, so a boxed
+                            // int throws InvalidCastException, which becomes an ArgumentException.
+                            target = (source as double[]) ?? ((object[])source).Select(d => (double)d).ToArray();
                         }
                         catch (InvalidCastException)
                         {

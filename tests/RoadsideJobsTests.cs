@@ -163,6 +163,7 @@ namespace RoadNetworkTests
             Assert.True(custom.Table.SetTable(new[] { 0.0, 5.0, 10.0 }, new[] { -1.0, 1.0 }, new double[,] { { 0, 0.1, 0 }, { 0, 0.2, 0 } }));
             Assert.Equal(new[] { 0.0, 5.0, 10.0 }, custom.Table.VectorS);
             Assert.Equal(0.2, custom.Table.Values[1, 1]);
+            Assert.True(custom.Table.SetTable((object)custom.Table.VectorS, (object)custom.Table.VectorD, (object)custom.Table.Values));
             var sine = (IMASinusoidalMap)surfaces.Add(HeightBasedSurfaceTypes.SinusoidalSurface);
             sine.ProfileLength = 20;
             sine.Length = 2;
